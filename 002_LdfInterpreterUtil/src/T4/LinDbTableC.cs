@@ -54,44 +54,44 @@ namespace LdfInterpreterUtil.T4
             this.Write("\r\n#include \"lin_db_tables.h\"\r\n\r\n// --------------------------------------------------------------------------------\r\n// add timeout flags to LIN DB Tables\r\n// --------------------------------------------------------------------------------\r\n#ifndef CONVERT_BIT_TO_BYTE_SIZE\r\n#define CONVERT_BIT_TO_BYTE_SIZE(bit_size)     (1)\r\n#endif\r\n\r\nuint8_t ext_dyn_lin_bux_max = LIN_BUS_MAX;\r\nuint16_t ext_dyn_frame_counter_max = LIN_ENUM_FRM_MAX;\r\nuint16_t ext_dyn_dp_counter_max = LIN_DP_MAX;\r\n\r\nuint8_t ext_dyn_lin_msg_queue_size = LIN_MSG_QUEUE_SIZE;\r\nuint8_t ext_dyn_lin_header_queue_size = LIN_HEADER_QUEUE_SIZE;\r\n\r\n// ================================================================================\r\n// extern variables\r\n// usable for customer no dyn in the name space\r\n// ================================================================================\r\nuint8_t ext_lin_response_error_flag[LIN_BUS_MAX] = {FALSE};    // reporting to the network, slave state\r\nuint8_t ext_lin_tx_frame_index[LIN_BUS_MAX];\r\nuint8_t ext_ary_lin_test_frame_flag[LIN_ENUM_FRM_MAX];\r\nuint8_t ext_ary_lin_timeout_flags[CONVERT_BIT_TO_BYTE_SIZE(LIN_ENUM_FRM_MAX)] = {0};\r\n\r\n// --------------------------------------------------------------------------------\r\n// LIN diagnose\r\n// --------------------------------------------------------------------------------\r\nuint8_t ext_current_slave_state[LIN_BUS_MAX] = {SLAVE_STATE_IDLE};\r\nuint8_t ext_pending_slave_response[LIN_BUS_MAX] = {SLAVE_RESP_NO_RESPONSE};\r\n\r\n\r\n// ================================================================================\r\n// extern variables\r\n// ================================================================================\r\nuint8_t ext_dyn_lin_route_gw_max = LIN_GW_DB_MAX;\r\n\r\nuint8_t ext_dyn_lin_rx_len[LIN_BUS_MAX];     // LIN message expected length\r\nuint8_t ext_dyn_rx_lin_cnt[LIN_BUS_MAX];     // LIN message received byte counter\r\n\r\nuint8_t ext_dyn_lin_tx_state[LIN_BUS_MAX] = {LIN_TX_IDLE};\r\nuint8_t ext_dyn_lin_rx_state[LIN_BUS_MAX] = {LIN_RX_IDLE};\r\n\r\nuint8_t ext_dyn_lin_rx_timeout[LIN_BUS_MAX] = {1};\r\nuint8_t ext_dyn_lin_tx_frame_data_counter[LIN_BUS_MAX] = {0};\r\nuint8_t ext_dyn_rx_lin_frame_index[LIN_BUS_MAX];\r\nuint8_t ext_dyn_rx_lin_diag_response[LIN_BUS_MAX] = {FALSE};\r\nuint8_t ext_dyn_tx_data_counter[LIN_BUS_MAX] = {0};\r\n\r\nstruct_lin_rx_msg_type ext_dyn_lin_rx_message[LIN_BUS_MAX];\r\n\r\nuint8_t ext_dyn_ary_lin_frame_req_rx_flag[LIN_ENUM_FRM_MAX] = {0};\r\n\r\nuint8_t *ext_dyn_mgl_lin_tx_data_ptr[LIN_BUS_MAX];\r\n\r\nuint16_t ext_dyn_crc_sum[LIN_BUS_MAX];\r\n\r\nuint32_t ext_dyn_lin_timer_rx_timeout[LIN_BUS_MAX];\r\n\r\n\r\n\r\n// ================================================================================\r\n// LIN receive message queue's\r\n// ================================================================================\r\nstruct_lin_rx_msg_type ");
             
             #line 76 "C:\Users\developer\Desktop\LIN 保養軟體\LinDbTableC.tt"
-            // The WELRONIA_FAR qualifier, with its trailing space, is added only for the Ghs target;
+            // The WELRONIA_FAR qualifier, with its trailing space, is added only for the HCS12 target;
             // other targets get nothing.
-            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.Ghs) ? "WELRONIA_FAR " : "" ));
+            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "" ));
             
             #line default
             #line hidden
             this.Write("ext_dyn_lin_rx_msg_queue[LIN_BUS_MAX][LIN_MSG_QUEUE_SIZE];\r\n\r\nuint8_t ");
             
             #line 77 "C:\Users\developer\Desktop\LIN 保養軟體\LinDbTableC.tt"
-            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.Ghs) ? "WELRONIA_FAR " : "" ));
+            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "" ));
             
             #line default
             #line hidden
             this.Write("ext_dyn_lin_rx_msg_queue_read[LIN_BUS_MAX] = {0};\r\nuint8_t ");
             
             #line 78 "C:\Users\developer\Desktop\LIN 保養軟體\LinDbTableC.tt"
-            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.Ghs) ? "WELRONIA_FAR " : "" ));
+            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "" ));
             
             #line default
             #line hidden
             this.Write("ext_dyn_lin_rx_msg_queue_write[LIN_BUS_MAX] = {0};\r\n\r\n// Header Rx queue\r\nuint8_t ");
             
             #line 80 "C:\Users\developer\Desktop\LIN 保養軟體\LinDbTableC.tt"
-            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.Ghs) ? "WELRONIA_FAR " : "" ));
+            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "" ));
             
             #line default
             #line hidden
             this.Write("ext_dyn_lin_rx_header_queue[LIN_BUS_MAX][LIN_MSG_QUEUE_SIZE];\r\n\r\nuint8_t ");
             
             #line 81 "C:\Users\developer\Desktop\LIN 保養軟體\LinDbTableC.tt"
-            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.Ghs) ? "WELRONIA_FAR " : "" ));
+            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "" ));
             
             #line default
             #line hidden
             this.Write("ext_dyn_lin_rx_header_queue_read[LIN_BUS_MAX] = {0};\r\nuint8_t ");
             
             #line 82 "C:\Users\developer\Desktop\LIN 保養軟體\LinDbTableC.tt"
-            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.Ghs) ? "WELRONIA_FAR " : "" ));
+            this.Write(this.ToStringHelper.ToStringWithCulture( (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "" ));
             
             #line default
             #line hidden

@@ -1,0 +1,147 @@
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace LdfInterpreter.Tests
+{
+    /// <summary>
+    /// The commands of LDF_Interpreter_Shell, run as the README runs them.
+    /// </summary>
+    public class ShellTests
+    {
+        private static readonly string Master = Shell.Ldf + ";BCM;1";
+
+        [Fact]
+        public void NodesListsMasterAndSlavesAndWritesNodesTxt()
+        {
+            string dir = Shell.TempDir();
+            var (code, output) = Shell.LdfShell("nodes", Shell.Ldf, "-o", dir);
+            Assert.Equal(0, code);
+            string expected = "Master: BCM\nSlave:  DoorLeft\nSlave:  Seat\n";
+            Assert.Contains(expected, output);
+            Assert.Equal(expected, File.ReadAllText(Path.Combine(dir, "Nodes.txt")));
+        }
+
+        [Fact]
+        public void SymbolsPrintsAndWritesTheSymFileOfTheNode()
+        {
+            string dir = Shell.TempDir();
+            var (code, output) = Shell.LdfShell("symbols", Shell.Ldf + ";Seat", "-o", dir);
+            Assert.Equal(0, code);
+            string sym = File.ReadAllText(Path.Combine(dir, "Sym.sym"));
+            Assert.Contains("Title=\"SeatSymFile\"", sym);
+            Assert.Contains("[Seat_Status]\nID=021h\nDLC=3", sym);
+            Assert.Contains("enum VtSig_LightSwitch(0=\"off\", 1=\"parking\", 2=\"low beam\")", sym);
+            Assert.Contains(sym, output);
+        }
+
+        [Fact]
+        public void EnumsNumbersEachLdfAsItsOwnLinBus()
+        {
+            var (code, output) = Shell.LdfShell("enums", Master, Shell.Ldf + ";DoorLeft;2");
+            Assert.Equal(0, code);
+            Assert.Contains("# Data Points #\n\nLIN0_DP_LIGHTSWITCH\n", output);
+            Assert.Contains("LIN0_DP_SEATERROR\nLIN1_DP_LIGHTSWITCH\nLIN1_DP_WINDOWCMD\nLIN1_DP_WINDOWPOS\nLIN1_DP_DOORLEFTERROR\n\n", output);
+            Assert.Contains("LIN0_FRM_DIAG_MASTER_REQUEST\nLIN0_FRM_MAX\nLIN1_FRM_DOORLEFT_STATUS\nLIN1_FRM_BCM_CMD\n", output);
+            // Only a master bus has schedule tables.
+            Assert.Contains("# Schedules #\n\nLIN0_ST_NORMALTABLE\nLIN0_ST_DIAGTABLE\n\n", output);
+        }
+
+        [Theory]
+        [InlineData("HCS12", "bios.h", "BCM")]
+        [InlineData("RH850", "hal_data_types.h", "BCM")]
+        [InlineData("HCS12", "bios.h", "Seat")]
+        public void DbtableWritesAHeaderThatDeclaresWhatTheCFileUses(string target, string include, string node)
+        {
+            string dir = Path.Combine(Shell.TempDir(), "new");
+            var (code, output) = Shell.LdfShell("dbtable", Shell.Ldf + ";" + node + ";1", "-t", target, "-o", dir);
+            Assert.Equal(0, code);
+            string c = File.ReadAllText(Path.Combine(dir, "lin_db_tables.c"));
+            string h = File.ReadAllText(Path.Combine(dir, "lin_db_tables.h"));
+            Assert.Contains("### LIN DB Tables C Code ###", output);
+            Assert.Contains(h, output);
+            Assert.Contains("#include \"" + include + "\"", h);
+            Assert.Equal(target == "RH850", h.Contains("#pragma ghs nowarning 1981") && c.EndsWith("#pragma ghs endnowarning"));
+            Assert.Equal(target == "HCS12", c.Contains("WELRONIA_FAR ext_dyn_lin_rx_msg_queue[") && h.Contains("WELRONIA_FAR ext_dyn_lin_rx_msg_queue["));
+            AssertCompiles(dir);
+        }
+
+        [Fact]
+        public void DbtableWithGatewayRoutesBetweenTheTwoBuses()
+        {
+            string dir = Shell.TempDir();
+            var (code, _) = Shell.LdfShell("dbtable", Shell.Ldf + ";Seat;1", Master.Replace(";1", ";2"), "-g2", "1;2;Seat", "-o", dir);
+            Assert.Equal(0, code);
+            string c = File.ReadAllText(Path.Combine(dir, "lin_db_tables.c"));
+            string h = File.ReadAllText(Path.Combine(dir, "lin_db_tables.h"));
+            Assert.Contains("{ LIN_BUS_0, LIN_BUS_1 },", c);
+            Assert.Contains("#define LIN_GW_DB_MAX                   (1)", h);
+            Assert.Contains("LIN1_FRM_MAX,", h);
+            AssertCompiles(dir);
+        }
+
+        /// <summary>
+        /// gcc checks the pair against a small stand-in for the firmware's driver types: every name
+        /// the .c file uses must be declared, and every extern must match its definition.
+        /// </summary>
+        private static void AssertCompiles(string dir)
+        {
+            var gcc = Process.Start(new ProcessStartInfo("gcc", $"-fsyntax-only -Wno-unknown-pragmas -I \"{Path.Combine(Shell.Dir, "firmware")}\" -I \"{dir}\" \"{Path.Combine(dir, "lin_db_tables.c")}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+            });
+            string errors = gcc.StandardError.ReadToEnd();
+            gcc.WaitForExit();
+            Assert.True(gcc.ExitCode == 0, errors);
+        }
+
+        [Fact]
+        public void HelpAndVersion()
+        {
+            var (code, output) = Shell.LdfShell("help");
+            Assert.Equal(0, code);
+            Assert.Contains("LDF_Interpreter_Shell.exe dbtable <LDFFILEPATH;SELFNODE;SCINUMBER>...", output);
+            (code, output) = Shell.LdfShell("version");
+            Assert.Equal(0, code);
+            Assert.Equal("### LDF_to_Usercode ###\nVersion: 1.0.0.0\n", output);
+        }
+
+        [Fact]
+        public void Vb6ReadsAndWritesCodePage1252()
+        {
+            string dir = Shell.TempDir();
+            Encoding latin = Encoding.GetEncoding(1252);
+            string ldf = Path.Combine(dir, "latin.ldf");
+            File.WriteAllText(ldf, File.ReadAllText(Shell.Ldf).Replace("\"km/h\"", "\"°C\""), latin);
+            var (code, _) = Shell.LdfShell("symbols", ldf + ";Seat", "-o", dir, "-vb6");
+            Assert.Equal(0, code);
+            Assert.Contains("/u:\"°C\"", File.ReadAllText(Path.Combine(dir, "Sym.sym"), latin));
+        }
+
+        [Theory]
+        [InlineData("frobnicate")]
+        [InlineData("nodes", "missing.ldf")]
+        [InlineData("dbtable", "missing.ldf;BCM;1")]
+        [InlineData("-g", "1;2;Seat")]
+        public void HarmlessMistakesGiveTheHelpAndError(params string[] args)
+        {
+            var (code, output) = Shell.LdfShell(args);
+            Assert.Equal(1, code);
+            Assert.Contains("No or incorrect command line Arguments were provided", output);
+            Assert.Contains("Usage:", output);
+        }
+
+        [Fact]
+        public void ABrokenSectionGivesTheExceptionAndError()
+        {
+            string ldf = Path.Combine(Shell.TempDir(), "broken.ldf");
+            File.WriteAllText(ldf, File.ReadAllText(Shell.Ldf).Replace("0x21, Seat, 3", "0x21, Nobody, 3"));
+            var (code, output) = Shell.LdfShell("nodes", ldf);
+            Assert.Equal(1, code);
+            Assert.Contains("Fehler aufgetreten", output);
+            Assert.Contains("Bad Format in the \"Frames\" Section", output);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+#include "lin_driver_types.h"
