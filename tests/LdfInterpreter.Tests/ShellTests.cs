@@ -120,8 +120,34 @@ namespace LdfInterpreter.Tests
             Assert.Contains("/u:\"°C\"", File.ReadAllText(Path.Combine(dir, "Sym.sym"), latin));
         }
 
+        [Fact]
+        public void EmptyPrintsAndWritesTheTemplatesForTheTarget()
+        {
+            string dir = Path.Combine(Shell.TempDir(), "new");
+            var (code, output) = Shell.LdfShell("empty", "-o", dir, "-t", "RH850");
+            Assert.Equal(0, code);
+            foreach (string name in new[] { "lin_db_tables.c", "lin_db_tables.h", "lin_diagnose.c", "lin_diagnose.h" })
+            {
+                string text = File.ReadAllText(Path.Combine(dir, name));
+                Assert.Contains("### " + name + " ###\n" + text, output);
+                Assert.DoesNotContain("###", text);
+            }
+            string h = File.ReadAllText(Path.Combine(dir, "lin_db_tables.h"));
+            Assert.Contains("#pragma ghs nowarning 1981", h);
+            Assert.Contains("#include \"hal_data_types.h\"", h);
+            Assert.Contains("uint8_t ext_dyn_lin_rx_msg_queue_read[", h);
+            AssertCompiles(dir);
+
+            (code, output) = Shell.LdfShell("empty");
+            Assert.Equal(0, code);
+            Assert.Contains("#include \"bios.h\"", output);
+            Assert.Contains("uint8_t WELRONIA_FAR ext_dyn_lin_rx_msg_queue_read[", output);
+            Assert.DoesNotContain("#pragma", output);
+        }
+
         [Theory]
         [InlineData("frobnicate")]
+        [InlineData("empty", "-t", "NOSUCH")]
         [InlineData("nodes", "missing.ldf")]
         [InlineData("dbtable", "missing.ldf;BCM;1")]
         [InlineData("-g", "1;2;Seat")]
