@@ -9,7 +9,7 @@ namespace RemoteCompilerClientUtil{
     /// interface for COM-Wraper
     /// </summary>
     [Guid("97E60720-0751-461F-B402-A4E357973094"), InterfaceType(ComInterfaceType.InterfaceIsDual), ComVisible(true)]
-    public interface _RemoteCompilerClient
+    public partial interface _RemoteCompilerClient
     {
         // handle events
         event EventHandler<StatusUpdateEventArgs> StatusUpdate;

@@ -28,3 +28,11 @@ namespace RemoteCompilerClientUtil.RemoteCompilerServiceReferences {
         bool CompanyCreate(RemoteCompilerClientUtil.RemoteCompilerServiceReferences.CompanyData company, RemoteCompilerClientUtil.RemoteCompilerServiceReferences.CompanyCreds creds);
     }
 }
+
+namespace RemoteCompilerClientUtil.RemoteCompilerServiceReferences {
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public interface IRemoteCompilerServiceChannel : RemoteCompilerClientUtil.RemoteCompilerServiceReferences.IRemoteCompilerService, System.ServiceModel.IClientChannel {
+    }
+}

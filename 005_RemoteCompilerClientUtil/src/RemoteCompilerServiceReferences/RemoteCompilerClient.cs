@@ -22,6 +22,31 @@ namespace RemoteCompilerClientUtil.RemoteCompilerServiceReferences {
     
     [System.Diagnostics.DebuggerStepThrough()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="UploadRequestReturn", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    public partial class UploadRequestReturn {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public bool Accepted;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public string Message;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public int idProject;
+        
+        public UploadRequestReturn() {
+        }
+        
+        public UploadRequestReturn(bool Accepted, string Message, int idProject) {
+            this.Accepted = Accepted;
+            this.Message = Message;
+            this.idProject = idProject;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.MessageContractAttribute(WrapperName="CompileRequest", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     public partial class CompileRequest {
@@ -38,6 +63,35 @@ namespace RemoteCompilerClientUtil.RemoteCompilerServiceReferences {
         public CompileRequest(int idProject, RemoteCompilerClientUtil.RemoteCompilerServiceReferences.UserCreds userCreds) {
             this.idProject = idProject;
             this.userCreds = userCreds;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThrough()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="CompileRequestReturn", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    public partial class CompileRequestReturn {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public bool Accepted;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public bool Done;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public string Message;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://tempuri.org/")]
+        public bool Successful;
+        
+        public CompileRequestReturn() {
+        }
+        
+        public CompileRequestReturn(bool Accepted, bool Done, string Message, bool Successful) {
+            this.Accepted = Accepted;
+            this.Done = Done;
+            this.Message = Message;
+            this.Successful = Successful;
         }
     }
     
@@ -178,21 +232,7 @@ namespace RemoteCompilerClientUtil {
     using System.Runtime.InteropServices;
     
     
-    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIDispatch)]
-    [GuidAttribute("F1080477-B610-4E87-8E58-E32DFF8C05F5")]
-    internal interface _RemoteCompilerClient {
-        
-        [DispId(1)]
-        short Compile(string projectPath, string userName, string userPassword, ref string message);
-        
-        [DispId(2)]
-        short UserCreate(RemoteCompilerClientUtil.RemoteCompilerServiceReferences.UserData user, RemoteCompilerClientUtil.RemoteCompilerServiceReferences.CompanyCreds companyCreds);
-        
-        [DispId(3)]
-        short UserDelete(string userName, RemoteCompilerClientUtil.RemoteCompilerServiceReferences.CompanyCreds companyCreds);
-        
-        [DispId(4)]
-        short UserUpdate(RemoteCompilerClientUtil.RemoteCompilerServiceReferences.UserData user, RemoteCompilerClientUtil.RemoteCompilerServiceReferences.CompanyCreds companyCreds);
+    public partial interface _RemoteCompilerClient {
         
         [DispId(5)]
         string GetExceptionLogString();
