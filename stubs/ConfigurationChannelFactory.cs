@@ -15,8 +15,12 @@ namespace System.ServiceModel.Configuration
         /// configuration; remoteAddress, when given, replaces the configured address.
         /// </summary>
         public ConfigurationChannelFactory(string endpointConfigurationName, System.Configuration.Configuration configuration, EndpointAddress remoteAddress)
-            : base(CreateBinding(Endpoint(endpointConfigurationName, configuration), configuration),
-                   remoteAddress ?? new EndpointAddress(Endpoint(endpointConfigurationName, configuration).Address))
+            : this(Endpoint(endpointConfigurationName, configuration), configuration, remoteAddress)
+        {
+        }
+
+        private ConfigurationChannelFactory(ChannelEndpointElement endpoint, System.Configuration.Configuration configuration, EndpointAddress remoteAddress)
+            : base(CreateBinding(endpoint, configuration), remoteAddress ?? new EndpointAddress(endpoint.Address))
         {
         }
 
