@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -52,10 +54,19 @@ namespace LdfInterpreter.Tests
         [InlineData("HCS12", "bios.h", "BCM")]
         [InlineData("RH850", "hal_data_types.h", "BCM")]
         [InlineData("HCS12", "bios.h", "Seat")]
-        public void DbtableWritesAHeaderThatDeclaresWhatTheCFileUses(string target, string include, string node)
+        [InlineData("RH850", "hal_data_types.h", "Seat")]
+        [InlineData("HCS12", "bios.h", "BCM", "Seat")]
+        [InlineData("HCS12", "bios.h", "BCM", "DoorLeft", "-g2", "2;1;Seat")]
+        public void DbtableWritesAHeaderThatDeclaresWhatTheCFileUses(string target, string include, string node, params string[] more)
         {
             string dir = Path.Combine(Shell.TempDir(), "new");
-            var (code, output) = Shell.LdfShell("dbtable", Shell.Ldf + ";" + node + ";1", "-t", target, "-o", dir);
+            var args = new List<string> { "dbtable", Shell.Ldf + ";" + node + ";1", "-t", target, "-o", dir };
+            if (more.Length > 0)
+            {
+                args.Insert(2, Shell.Ldf + ";" + more[0] + ";2");
+                args.AddRange(more.Skip(1));
+            }
+            var (code, output) = Shell.LdfShell(args.ToArray());
             Assert.Equal(0, code);
             string c = File.ReadAllText(Path.Combine(dir, "lin_db_tables.c"));
             string h = File.ReadAllText(Path.Combine(dir, "lin_db_tables.h"));
@@ -85,9 +96,9 @@ namespace LdfInterpreter.Tests
         /// gcc checks the pair against a small stand-in for the firmware's driver types: every name
         /// the .c file uses must be declared, and every extern must match its definition.
         /// </summary>
-        private static void AssertCompiles(string dir)
+        private static void AssertCompiles(string dir, string warnings = "-Werror")
         {
-            var gcc = Process.Start(new ProcessStartInfo("gcc", $"-fsyntax-only -Wno-unknown-pragmas -I \"{Path.Combine(Shell.Dir, "firmware")}\" -I \"{dir}\" \"{Path.Combine(dir, "lin_db_tables.c")}\"")
+            var gcc = Process.Start(new ProcessStartInfo("gcc", $"-fsyntax-only {warnings} -Wno-unknown-pragmas -I \"{Path.Combine(Shell.Dir, "firmware")}\" -I \"{dir}\" \"{Path.Combine(dir, "lin_db_tables.c")}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardError = true,
@@ -136,7 +147,8 @@ namespace LdfInterpreter.Tests
             Assert.Contains("#pragma ghs nowarning 1981", h);
             Assert.Contains("#include \"hal_data_types.h\"", h);
             Assert.Contains("uint8_t ext_dyn_lin_rx_msg_queue_read[", h);
-            AssertCompiles(dir);
+            // The templates are the tables for zero buses: their "= {0}" rows draw warnings.
+            AssertCompiles(dir, "");
 
             (code, output) = Shell.LdfShell("empty");
             Assert.Equal(0, code);

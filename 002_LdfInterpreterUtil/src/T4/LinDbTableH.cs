@@ -2,6 +2,7 @@ namespace LdfInterpreterUtil.T4
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using LdfInterpreterUtil.Data;
 
     /// <summary>
@@ -15,9 +16,9 @@ namespace LdfInterpreterUtil.T4
         /// </summary>
         public virtual string TransformText()
         {
-            // The enum entries are the lists of the enums command, so both name the same things in
-            // the same order as the tables of lin_db_tables.c.
-            LinEnumStrings enums = new OutputProviderEnumStrings(ldfs).Run(target, gateway);
+            // The enum entries follow the rows of the tables in lin_db_tables.c that they index, by
+            // the same rules and in the same order.
+            LinEnumStrings enums = MakeEnums();
             string far = (target == HardwareTarget.HCS12) ? "WELRONIA_FAR " : "";
 
             this.Write("/*----------------------------------------------------------------------------*/\r\n/** \r\n* \\file         lin_db_tables.h\r\n* \\brief        LIN database dictionary\r\n* \\details      Is generated from the ldf.\r\n* \\date         ");
@@ -62,6 +63,45 @@ namespace LdfInterpreterUtil.T4
             this.Write("extern volatile const struct_lin_datapoint_db_const_type lin_datapoint_db_const[LIN_DP_MAX];\r\nextern struct_lin_bus_db_type ext_lin_bus_db[LIN_BUS_MAX];\r\nextern struct_lin_frame_db_type ext_lin_frame_db[];\r\nextern volatile struct_lin_frame_sniffer_type ext_lin_sniffed_rx_frame_db[LIN_BUS_MAX];\r\nextern volatile const uint8_t*  ext_ptr_ary_lin_diag_product_id[LIN_BUS_MAX];\r\nextern volatile const struct_lin_schedule_table_db_const_type lin_schedule_table_db_const[LIN_ST_MAX];\r\nextern struct_lin_route_gateway_db_type ext_lin_route_gateway_db[1];\r\n\r\n#endif\r\n");
             if (target == HardwareTarget.RH850) { this.Write("#pragma ghs endnowarning"); }
             return this.GenerationEnvironment.ToString();
+        }
+
+        /// <summary>
+        /// Frames as in Generate_ext_lin_frame_db, data points as in Generat_lin_datapoint_db_const
+        /// and schedule tables as in Generate_lin_schedule_table_db_const of LinDbTableC.
+        /// </summary>
+        private LinEnumStrings MakeEnums()
+        {
+            var enums = new LinEnumStrings() { LinFrames = new List<string>(), LinDataPoints = new List<string>(), LinSchedules = new List<string>() };
+            bool isMasterBus = target == HardwareTarget.RH850 || target == HardwareTarget.S32K || gateway != null;
+            foreach (Ldf ldf in ldfs)
+            {
+                isMasterBus |= ldf.SelfNode.master;
+            }
+            for (int bus = 0; bus < ldfs.Count; bus++)
+            {
+                var frames = ldfs[bus].GetRelevantFrames(bus, target, gateway).Values;
+                foreach (Frames f in frames)
+                {
+                    enums.LinFrames.Add("LIN" + bus + "_FRM_" + f.frame_name.ToUpper());
+                }
+                enums.LinFrames.Add("LIN" + bus + "_FRM_MAX");
+                foreach (Signals sig in ldfs[bus].DSignals.Values)
+                {
+                    if (frames.Any(f => f.signals != null && f.signals.Contains(sig)))
+                    {
+                        enums.LinDataPoints.Add("LIN" + bus + "_DP_" + sig.signal_name.ToUpper());
+                    }
+                }
+                if (isMasterBus && (ldfs[bus].SelfNode.master || target == HardwareTarget.RH850 || target == HardwareTarget.S32K ||
+                    gateway == null || bus == gateway.GatewayMasterBus))
+                {
+                    foreach (Schedule sch in ldfs[bus].GetRelevantSchedules(bus, target, gateway).Values)
+                    {
+                        enums.LinSchedules.Add("LIN" + bus + "_ST_" + sch.schedule_table_name.ToUpper());
+                    }
+                }
+            }
+            return enums;
         }
 
         /// <summary>
