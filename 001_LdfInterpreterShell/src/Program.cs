@@ -98,9 +98,11 @@ namespace LdfInterpreterShell
                                 // The greedy groups split on the last two semicolons, so "a;b;c;d"
                                 // gives path "a;b", node "c", SCI "d".
                                 string str3 = "(.*);(.*);(.*)";
-                                // A missing token after the command makes args[stInt] throw
-                                // IndexOutOfRangeException rather than return false.
                                 stInt++;
+                                if (stInt >= (int)args.Length)
+                                {
+                                    return false;
+                                }
                                 System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(args[stInt], str3);
                                 // Takes every following token that matches, so several LDFs can
                                 // follow one command; the first token that does not match is left
@@ -141,6 +143,10 @@ namespace LdfInterpreterShell
                                 // Same "path;node;sci" format and greedy split as dbtable.
                                 string str5 = "(.*);(.*);(.*)";
                                 stInt++;
+                                if (stInt >= (int)args.Length)
+                                {
+                                    return false;
+                                }
                                 System.Text.RegularExpressions.Match match1 = System.Text.RegularExpressions.Regex.Match(args[stInt], str5);
                                 while (match1.Success)
                                 {
@@ -170,6 +176,10 @@ namespace LdfInterpreterShell
                                 // third LdfInfo field stays null.
                                 string str7 = "(.*);(.*)";
                                 stInt++;
+                                if (stInt >= (int)args.Length)
+                                {
+                                    return false;
+                                }
                                 System.Text.RegularExpressions.Match match2 = System.Text.RegularExpressions.Regex.Match(args[stInt], str7);
                                 // Takes at most one LDF; the next token is matched but not used
                                 // and goes back to the outer loop.
@@ -195,6 +205,10 @@ namespace LdfInterpreterShell
                             {
                                 this.GenerateNodeList = true;
                                 stInt++;
+                                if (stInt >= (int)args.Length)
+                                {
+                                    return false;
+                                }
                                 // Takes the raw token as the path with no node or SCI, so it must
                                 // not contain ';' unless the file name really does.
                                 string item = args[stInt].ToString();
@@ -227,7 +241,7 @@ namespace LdfInterpreterShell
                                             stInt++;
                                             // Rejects a value that starts with '-' so a missing
                                             // value is not taken from the next option.
-                                            if (args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
+                                            if (stInt >= (int)args.Length || args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
                                             {
                                                 return false;
                                             }
@@ -238,7 +252,7 @@ namespace LdfInterpreterShell
                                     case "-t":
                                         {
                                             stInt++;
-                                            if (args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
+                                            if (stInt >= (int)args.Length || args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
                                             {
                                                 return false;
                                             }
@@ -274,7 +288,7 @@ namespace LdfInterpreterShell
                                             else
                                             {
                                                 stInt++;
-                                                if (args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
+                                                if (stInt >= (int)args.Length || args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
                                                 {
                                                     return false;
                                                 }
@@ -286,12 +300,15 @@ namespace LdfInterpreterShell
                                                 {
                                                     return false;
                                                 }
-                                                // int.Parse throws FormatException on a non-numeric
-                                                // bus, and the exception is not caught here.
+                                                // A non-numeric bus fails parsing.
+                                                if (!int.TryParse(strArrays1[0], out int masterBus) || !int.TryParse(strArrays1[1], out int slaveBus))
+                                                {
+                                                    return false;
+                                                }
                                                 this.GatewayInfo = new GatwayInfo()
                                                 {
-                                                    GatewayMasterBus = int.Parse(strArrays1[0]),
-                                                    GatewaySlaveBus = int.Parse(strArrays1[1]),
+                                                    GatewayMasterBus = masterBus,
+                                                    GatewaySlaveBus = slaveBus,
                                                     Slaves = new List<string>()
                                                 };
                                                 for (int i = 2; i < (int)strArrays1.Length; i++)
@@ -468,13 +485,18 @@ namespace LdfInterpreterShell
                     return Program.ReturnCodes.Error;
                 }
 
+                // Every file written below goes into OutputPath, which is created when missing.
+                if (programSettings.OutputPath != null && !Directory.Exists(programSettings.OutputPath))
+                {
+                    Directory.CreateDirectory(programSettings.OutputPath);
+                }
                 // The operator '&' evaluates both operands without short-circuiting; each is a
                 // plain bool, so the result is the same as '&&'.
                 if (programSettings.OutputPath != null & linEnums != null)
                 {
-                    // Runs when enums were generated but writes canSymFile, which is null unless
-                    // symbols was also requested.
-                    WriteFile(Path.Combine(programSettings.OutputPath, "Sym.sym"), canSymFile, programSettings);
+                    // The same three sections that are printed below.
+                    string nl = Environment.NewLine;
+                    WriteFile(Path.Combine(programSettings.OutputPath, "Enums.txt"), string.Concat("# Data Points #", nl, nl, string.Join(nl, linEnums.LinDataPoints), nl, nl, nl, "# Frames #", nl, nl, string.Join(nl, linEnums.LinFrames), nl, nl, nl, "# Schedules #", nl, nl, string.Join(nl, linEnums.LinSchedules), nl), programSettings);
                 }
                 if (programSettings.OutputPath != null & !string.IsNullOrEmpty(canSymFile))
                 {
@@ -484,8 +506,6 @@ namespace LdfInterpreterShell
                 {
                     WriteFile(Path.Combine(programSettings.OutputPath, "Nodes.txt"), nodeList, programSettings);
                 }
-                // Only this step and the empty-template step create OutputPath; the symbol and
-                // node file writes above require it to exist already.
                 if (programSettings.OutputPath != null & linDbFiles != null)
                 {
                     if (!Directory.Exists(programSettings.OutputPath))

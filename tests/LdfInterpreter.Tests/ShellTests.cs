@@ -17,7 +17,7 @@ namespace LdfInterpreter.Tests
         [Fact]
         public void NodesListsMasterAndSlavesAndWritesNodesTxt()
         {
-            string dir = Shell.TempDir();
+            string dir = Path.Combine(Shell.TempDir(), "new");
             var (code, output) = Shell.LdfShell("nodes", Shell.Ldf, "-o", dir);
             Assert.Equal(0, code);
             string expected = "Master: BCM\nSlave:  DoorLeft\nSlave:  Seat\n";
@@ -28,7 +28,7 @@ namespace LdfInterpreter.Tests
         [Fact]
         public void SymbolsPrintsAndWritesTheSymFileOfTheNode()
         {
-            string dir = Shell.TempDir();
+            string dir = Path.Combine(Shell.TempDir(), "new");
             var (code, output) = Shell.LdfShell("symbols", Shell.Ldf + ";Seat", "-o", dir);
             Assert.Equal(0, code);
             string sym = File.ReadAllText(Path.Combine(dir, "Sym.sym"));
@@ -41,8 +41,13 @@ namespace LdfInterpreter.Tests
         [Fact]
         public void EnumsNumbersEachLdfAsItsOwnLinBus()
         {
-            var (code, output) = Shell.LdfShell("enums", Master, Shell.Ldf + ";DoorLeft;2");
+            string dir = Path.Combine(Shell.TempDir(), "new");
+            var (code, output) = Shell.LdfShell("enums", Master, Shell.Ldf + ";DoorLeft;2", "-o", dir);
             Assert.Equal(0, code);
+            Assert.Equal(new[] { "Enums.txt" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+            string enums = File.ReadAllText(Path.Combine(dir, "Enums.txt"));
+            Assert.Contains("LIN1_DP_DOORLEFTERROR\n\n\n# Frames #\n\nLIN0_FRM_BCM_CMD\n", enums);
+            Assert.Contains(enums, output);
             Assert.Contains("# Data Points #\n\nLIN0_DP_LIGHTSWITCH\n", output);
             Assert.Contains("LIN0_DP_SEATERROR\nLIN1_DP_LIGHTSWITCH\nLIN1_DP_WINDOWCMD\nLIN1_DP_WINDOWPOS\nLIN1_DP_DOORLEFTERROR\n\n", output);
             Assert.Contains("LIN0_FRM_DIAG_MASTER_REQUEST\nLIN0_FRM_MAX\nLIN1_FRM_DOORLEFT_STATUS\nLIN1_FRM_BCM_CMD\n", output);
