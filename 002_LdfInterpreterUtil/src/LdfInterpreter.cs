@@ -3,6 +3,7 @@ using LdfInterpreterUtil.Exceptions;
 using LdfInterpreterUtil.T4;
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace LdfInterpreterUtil
 {
@@ -189,7 +190,7 @@ namespace LdfInterpreterUtil
             }
             else if (ldf.EndsWith(".ldf"))
             {
-                throw new ArgumentNullException(nameof(ldf));
+                ldf = File.ReadAllText(ldf);
             }
 
             // A null result means the content did not parse; the list and the parsed flag are then
@@ -243,9 +244,9 @@ namespace LdfInterpreterUtil
 
             foreach (var item in slaves)
             {
-                // Slave names are looked up in the master bus's node table, not the slave bus's,
-                // so a name missing from that LDF throws KeyNotFoundException.
-                gateway.Slaves.Add(gateway.Ldf.DNodes[item]);
+                // Slave names are looked up in the slave bus's node table; a name missing from that
+                // LDF throws KeyNotFoundException.
+                gateway.Slaves.Add(Ldfs[gatewaySlaveBus - 1].DNodes[item]);
             }
 
             return true;

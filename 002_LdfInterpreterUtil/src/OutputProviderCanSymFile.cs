@@ -127,7 +127,7 @@ namespace LdfInterpreterUtil
                         //this is not fail safe, so if something does not work, try to set it manually
                         if (!String.IsNullOrEmpty(encoding.max_value))
                         {
-                            tempstring += "/max:" + ((Convert.ToDouble(encoding.max_value, System.Globalization.CultureInfo.InvariantCulture) + Convert.ToDouble(encoding.offset, System.Globalization.CultureInfo.InvariantCulture)).ToString()) + " ";
+                            tempstring += "/max:" + ((Convert.ToDouble(encoding.max_value, System.Globalization.CultureInfo.InvariantCulture) * Convert.ToDouble(encoding.scale, System.Globalization.CultureInfo.InvariantCulture) + Convert.ToDouble(encoding.offset, System.Globalization.CultureInfo.InvariantCulture)).ToString(System.Globalization.CultureInfo.InvariantCulture)) + " ";
                         }
                         if (!string.IsNullOrEmpty(encoding.scale))
                         {
@@ -137,7 +137,7 @@ namespace LdfInterpreterUtil
                         //this is not fail safe, so if something does not work, try to set it manually
                         if (!string.IsNullOrEmpty(encoding.offset))
                         {
-                            tempstring += "/d:" + (Convert.ToDouble(encoding.offset, System.Globalization.CultureInfo.InvariantCulture) + Convert.ToDouble(encoding.min_value, System.Globalization.CultureInfo.InvariantCulture)).ToString() + " ";
+                            tempstring += "/min:" + (Convert.ToDouble(encoding.offset, System.Globalization.CultureInfo.InvariantCulture) + Convert.ToDouble(encoding.min_value, System.Globalization.CultureInfo.InvariantCulture) * Convert.ToDouble(encoding.scale, System.Globalization.CultureInfo.InvariantCulture)).ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
                         }
                     }
                 }

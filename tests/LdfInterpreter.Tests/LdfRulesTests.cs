@@ -53,14 +53,48 @@ namespace LdfInterpreter.Tests
             Assert.Equal("10", ldf.DSchedule["NormalTable"].lScheduleLine[0].Item2);
         }
 
+        [Fact]
+        public void ParseTakesEachNameOfAListOnItsOwn()
+        {
+            // BCM_Cmd carries only LightSwitch, which both slaves subscribe to; a diagnostic signal
+            // follows a plain one in a representation; a scheduled frame's name holds "ms".
+            string text = Text.Replace("    WindowCmd, 2;\n    VehicleSpeed, 8;\n", "")
+                              .Replace("Speed_Encoding: VehicleSpeed;", "Speed_Encoding: VehicleSpeed, MasterReqB0;")
+                              .Replace("DoorLeft_Status", "DoorLeft_Alarms");
+            Ldf ldf = Ldf.Parse(text, "Seat", "1");
+            Assert.Equal(new[] { "DoorLeft", "Seat" }, ldf.DFrames["BCM_Cmd"].subscribed_by.Select(n => n.node_name));
+            Assert.Equal("Speed_Encoding", ldf.DSignals["VehicleSpeed"].encoding.signal_encoding_type_name);
+            Assert.Equal("DoorLeft_Alarms", ldf.DSchedule["NormalTable"].lScheduleLine[1].Item1);
+        }
+
         [Theory]
         [InlineData("BCM", HardwareTarget.HCS12, "BCM_Cmd DoorLeft_Status Seat_Status Diag_Slave_Response Diag_Master_Request")]
         [InlineData("DoorLeft", HardwareTarget.HCS12, "DoorLeft_Status BCM_Cmd Diag_Slave_Response Diag_Master_Request")]
         [InlineData("DoorLeft", HardwareTarget.RH850, "BCM_Cmd DoorLeft_Status Seat_Status Diag_Slave_Response Diag_Master_Request")]
+        [InlineData(null, HardwareTarget.HCS12, "BCM_Cmd DoorLeft_Status Seat_Status Diag_Slave_Response Diag_Master_Request")]
         public void RelevantFramesOfAMasterAndASlave(string node, HardwareTarget target, string frames)
         {
             Ldf ldf = Ldf.Parse(Text, node, "1");
             Assert.Equal(frames, string.Join(" ", ldf.GetRelevantFrames(0, target, null).Keys));
+        }
+
+        [Fact]
+        public void ASlavesSchedulesHoldOnlyItsFrames()
+        {
+            // DoorLeft's frame, renamed to a part of the name of Seat's frame, is no frame of Seat's.
+            Ldf ldf = Ldf.Parse(Text.Replace("DoorLeft_Status", "Seat_Stat"), "Seat", "1");
+            Assert.Equal(new[] { "DiagTable" }, ldf.GetRelevantSchedules(0, HardwareTarget.HCS12, null).Keys);
+        }
+
+        [Fact]
+        public void DbTablesReadIdsInEveryNotation()
+        {
+            // AssignFrameId makes the master request configurable; the variant is written "0X05".
+            var interpreter = new LdfInterpreterUtil.LdfInterpreter();
+            interpreter.ParseAndAddLDF(Text.Replace("MasterReq delay 10 ms;", "AssignFrameId { Seat, Seat_Status } delay 10 ms;").Replace("0x2345, 0x05", "0x2345, 0X05"), "Seat", "1");
+            string c = interpreter.GenerateLinDbFiles(HardwareTarget.HCS12).linDbTablesC;
+            Assert.Contains("uint8_t var_frm_addr_lin0_diag_master_request = 0x3C;", c);
+            Assert.Contains("\t0x05   // VariantID", c);
         }
 
         [Fact]
@@ -74,9 +108,11 @@ namespace LdfInterpreter.Tests
             Assert.Equal("LIN0_FRM_SEAT_STATUS LIN0_FRM_BCM_CMD LIN0_FRM_DIAG_SLAVE_RESPONSE LIN0_FRM_DIAG_MASTER_REQUEST LIN0_FRM_MAX "
                        + "LIN1_FRM_SEAT_STATUS LIN1_FRM_BCM_CMD LIN1_FRM_DIAG_SLAVE_RESPONSE LIN1_FRM_DIAG_MASTER_REQUEST LIN1_FRM_MAX",
                          string.Join(" ", enums.LinFrames));
-            // Bus 3 does not exist, and a slave name must be a node of the master bus's LDF.
-            Assert.Throws<NoParsedDataException>(() => interpreter.SetGateway(1, 3, new List<string> { "Seat" }));
-            Assert.Throws<KeyNotFoundException>(() => interpreter.SetGateway(1, 2, new List<string> { "Nobody" }));
+            // A slave name must be a node of the slave bus's LDF, and bus 4 does not exist.
+            interpreter.ParseAndAddLDF(Text.Replace("Seat", "Chair"), "BCM", "3");
+            Assert.True(interpreter.SetGateway(1, 3, new List<string> { "Chair" }));
+            Assert.Throws<KeyNotFoundException>(() => interpreter.SetGateway(1, 3, new List<string> { "Seat" }));
+            Assert.Throws<NoParsedDataException>(() => interpreter.SetGateway(1, 4, new List<string> { "Seat" }));
         }
 
         [Fact]
@@ -86,8 +122,10 @@ namespace LdfInterpreter.Tests
             Assert.Throws<NoParsedDataException>(() => interpreter.GenerateCanSymFile());
             Assert.Throws<NoParsedDataException>(() => interpreter.GenerateLinDbFiles(HardwareTarget.HCS12));
             Assert.Throws<ArgumentNullException>(() => interpreter.ParseAndAddLDF("", "BCM", "1"));
-            Assert.Throws<ArgumentNullException>(() => interpreter.ParseAndAddLDF("body_bus.ldf", "BCM", "1"));
             Assert.Null(interpreter.GenerateLinDbFiles("NOSUCH"));
+            // A path ending in .ldf is read.
+            Assert.True(interpreter.ParseAndAddLDF(Shell.Ldf, "BCM", "1"));
+            Assert.Equal("BCM", interpreter.GenerateNodesList()[0].node_name);
         }
 
         [Theory]

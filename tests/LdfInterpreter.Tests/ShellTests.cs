@@ -35,6 +35,7 @@ namespace LdfInterpreter.Tests
             Assert.Contains("Title=\"SeatSymFile\"", sym);
             Assert.Contains("[Seat_Status]\nID=021h\nDLC=3", sym);
             Assert.Contains("enum VtSig_LightSwitch(0=\"off\", 1=\"parking\", 2=\"low beam\")", sym);
+            Assert.Contains("Var=SeatPos unsigned 0,16 /e:VtSig_SeatPos /u:\"percent\" /o:0 /max:127 /f:0.5 ", sym);
             Assert.Contains(sym, output);
         }
 

@@ -137,7 +137,7 @@ namespace LdfInterpreterUtil.Data
                 // A hex id is stored in decimal, so "0x3C" becomes "60"; other ids are kept as
                 // written.
                 if (x[0].Trim().StartsWith("0x") || x[0].Trim().StartsWith("&H"))
-                    f.frame_id = Convert.ToInt32(x[0].Trim(), 16).ToString();
+                    f.frame_id = Convert.ToInt32(x[0].Trim().Replace("&H", ""), 16).ToString();
                 else
                     f.frame_id = x[0].Trim();
                 f.published_by = x.Length > 1 ? dnodes[x[1].Trim()] : null;

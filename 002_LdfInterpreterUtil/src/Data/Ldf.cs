@@ -89,7 +89,7 @@ namespace LdfInterpreterUtil.Data
 				DFrames.Where(frame => frame.Value.subscribed_by != null && frame.Value.subscribed_by.Any(node => gateway.Slaves.Any(y => node.node_name == y.node_name))).Select(dic => dic.Value).ToList().ForEach(frame => ret.SafeAdd(frame.frame_name, frame));
 				DFrames.Where(frame => frame.Value.diagFrame).Select(dic => dic.Value).ToList().ForEach(frame => ret.SafeAdd(frame.frame_name, frame));
 			}
-			else if(SelfNode.master || target == HardwareTarget.RH850 || target == HardwareTarget.S32K)
+			else if(SelfNode == null || SelfNode.master || target == HardwareTarget.RH850 || target == HardwareTarget.S32K)
 			{
 				return DFrames;
 			}
@@ -107,7 +107,7 @@ namespace LdfInterpreterUtil.Data
 			Dictionary<string, Schedule> ret = new Dictionary<string, Schedule>();
 			var relevantFrames = GetRelevantFrames(bus, target, gateway);
 
-			foreach (Schedule schedule in DSchedule.Values.Where(x => x.lScheduleLine.All(y => relevantFrames.Any(z => z.Value.frame_name.Contains(y.Item1)))))
+			foreach (Schedule schedule in DSchedule.Values.Where(x => x.lScheduleLine.All(y => relevantFrames.ContainsKey(y.Item1))))
 			{
 				ret.Add(schedule.schedule_table_name, schedule);
 			}
@@ -211,7 +211,7 @@ namespace LdfInterpreterUtil.Data
 					{
 						if (j == 0 && frame.signals[j].subscribed_by.Count > 0)
 						{
-							frame.subscribed_by.Add(frame.signals[j].subscribed_by[0]);
+							frame.subscribed_by.AddRange(frame.signals[j].subscribed_by);
 						}
 						else
 						{
@@ -400,7 +400,7 @@ namespace LdfInterpreterUtil.Data
 					{
 						foreach (string name in signalName.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 						{
-							if (!signalName.Trim().StartsWith("MasterReq") && !signalName.Trim().StartsWith("SlaveResp"))
+							if (!name.Trim().StartsWith("MasterReq") && !name.Trim().StartsWith("SlaveResp"))
 								DSignals[name.Trim()].encoding = DSignalEncodingTypes[encTypeName.Trim()];
 						}
 					}
@@ -496,8 +496,8 @@ namespace LdfInterpreterUtil.Data
 				lines = lines.Substring(lines.IndexOf('{') + 1, lines.Length - lines.IndexOf('{') - 1).Trim(" }".ToCharArray());
 				foreach (string line in lines.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 				{
-					var act = line.Substring(0, line.IndexOf("delay")).Trim();
-					var delay = line.Substring(line.IndexOf("delay") + 5, line.IndexOf("ms") - (line.IndexOf("delay") + 5)).Trim();
+					var act = line.Substring(0, line.LastIndexOf("delay")).Trim();
+					var delay = line.Substring(line.LastIndexOf("delay") + 5, line.IndexOf("ms", line.LastIndexOf("delay")) - (line.LastIndexOf("delay") + 5)).Trim();
 					if (act.StartsWith("MasterReq"))
 					{
 						ret.lScheduleLine.Add(new Tuple<string, string>(Frames.GetMasterFrame(dFrames).frame_name, delay));

@@ -267,7 +267,7 @@ for(int l = 0; l < ldfs.Count; l++)
         // "0x1234" loses its leading '0' and then the 'x', leaving "1234" for the hex parse. Int16
         // with HexNumber accepts up to four hex digits. Values 0x8000-0xFFFF come back negative,
         // and more digits overflow.
-        prodID = Int16.Parse(ldfs[l].SelfNode.function_id.TrimStart('0').TrimStart('x'), System.Globalization.NumberStyles.HexNumber);
+        prodID = Int16.Parse(ldfs[l].SelfNode.function_id.TrimStart('0').TrimStart('x', 'X'), System.Globalization.NumberStyles.HexNumber);
     }
     // The masks still give the right bytes for negative values, because >> keeps the sign and &
     // 0xFF cuts it off. Example: 0x8001 parses as -32767, which gives low 0x01 and high 0x80.
@@ -277,7 +277,7 @@ for(int l = 0; l < ldfs.Count; l++)
     Int16 supplierId = 0;
     if (ldfs[l].SelfNode.supplier_id != null)
     {
-        supplierId = Int16.Parse(ldfs[l].SelfNode.supplier_id.TrimStart('0').TrimStart('x'), System.Globalization.NumberStyles.HexNumber);
+        supplierId = Int16.Parse(ldfs[l].SelfNode.supplier_id.TrimStart('0').TrimStart('x', 'X'), System.Globalization.NumberStyles.HexNumber);
     }
     Byte supplierIdLow = (Byte)(supplierId & 0xFF);
     // Same little-endian split as the function id: 0x1234 gives 0x34, then 0x12.
@@ -352,7 +352,7 @@ this.Write(this.ToStringHelper.ToStringWithCulture(prodIdHigh.ToString("X2")));
      // read as decimal.
      if(ldfs[l].SelfNode.variant.ToLowerInvariant().Contains("x"))
      {
-      variant = Int16.Parse(ldfs[l].SelfNode.variant.TrimStart('0').TrimStart('x'), System.Globalization.NumberStyles.HexNumber);
+      variant = Int16.Parse(ldfs[l].SelfNode.variant.TrimStart('0').TrimStart('x', 'X'), System.Globalization.NumberStyles.HexNumber);
      }
      else
      {
@@ -904,7 +904,7 @@ List<string> GeneratConfigurableFrames()
       {
         // they have a tolower in the name
 	    framename.Add(f.frame_name.ToLower()); 
-        frameid.Add(f.frame_id);             
+        frameid.Add(Int32.Parse(f.frame_id).ToString("X"));             
         counter_dp_per_lin[l]++; 
       }
     }
@@ -934,7 +934,7 @@ List<string> GeneratConfigurableFrames()
           tablefilling.Add("//--------------------------------------------------------------------------------");
           for(int p = 0; p < counter_dp_per_lin[l]; p++)
           {
-           // The frame id text is copied after "0x" without parsing.
+           // The id is written in hex, as in the frame table.
            tablefilling.Add("uint8_t var_frm_addr_lin" + l.ToString() + "_" + framename[cnt] + " = 0x" + frameid[cnt] + ";");     
            cnt++;
           }
