@@ -81,7 +81,7 @@ namespace LDFInterpreterConfigForm
 
             labelBus.Text += " " + CurrentBus.LinBus;
             // Single throws unless the bus number maps to exactly one enum.
-            comboBoxLinBusEnum.Text += " " + allBuses.SCIBusToEnums.Single(x => x.SCI == CurrentBus.SciBus).Enum;
+            comboBoxLinBusEnum.Text = allBuses.SCIBusToEnums.Single(x => x.SCI == CurrentBus.SciBus).Enum;
 
             // The event is static, so each panel subscribes and re-syncs its check boxes whenever
             // any panel changes a gateway.

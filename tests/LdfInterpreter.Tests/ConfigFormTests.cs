@@ -70,7 +70,7 @@ namespace LdfInterpreter.Tests
                 Click(form, "buttonAddBus");
                 Click(form, "buttonAddBus");
                 Assert.Equal(new[] { "Bus 0", "Bus 1", "Bus 2" }, Rows(form).Cast<Control>().Select(row => Find(row, "labelBus").Text));
-                Assert.Equal(new[] { "2", "1", "3" }, Rows(form).Cast<Control>().Select(row => Find(row, "comboBoxLinBusEnum").Text.Trim()));
+                Assert.Equal(new[] { "2", "1", "3" }, Rows(form).Cast<Control>().Select(row => Find(row, "comboBoxLinBusEnum").Text));
                 Click(form, "buttonRemoveBus");
                 Assert.Equal(new[] { "Bus 0", "Bus 1" }, Rows(form).Cast<Control>().Select(row => Find(row, "labelBus").Text));
             }
@@ -152,8 +152,10 @@ namespace LdfInterpreter.Tests
             Assert.Equal(new[] { 3, 2, 4 }, data.Buses.Select(bus => bus.SciBus));
             Assert.Equal(new[] { 2, 4 }, data.TakenSCIBuses);
 
+            // An SCI bus left over when every bus holds one stays free.
             data.AvailableSCIBuses.Add(5);
-            Assert.Throws<InvalidOperationException>(() => data.SetSciToLinBus());
+            Assert.True(data.SetSciToLinBus());
+            Assert.Equal(new[] { 3, 2, 4 }, data.Buses.Select(bus => bus.SciBus));
         }
     }
 }

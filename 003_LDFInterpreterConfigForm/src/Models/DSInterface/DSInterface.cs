@@ -110,11 +110,15 @@ namespace LDFInterpreterConfigForm.Models.DSInterface
 		{
 			foreach (int sci in AvailableSCIBuses)
 			{
-				// Each SCI bus not yet held by a bus is handed to the first bus still at -1; First
-				// throws if none is left.
+				// Each SCI bus not yet held by a bus is handed to the first bus still at -1; SCI
+				// buses left over once no bus is at -1 stay free.
 				if (!Buses.Any((DSInterfaceBus bus) => bus.SciBus != -1 && bus.SciBus == sci))
 				{
-					DSInterfaceBus freeBus = Buses.First((DSInterfaceBus bus) => bus.SciBus == -1);
+					DSInterfaceBus freeBus = Buses.FirstOrDefault((DSInterfaceBus bus) => bus.SciBus == -1);
+					if (freeBus == null)
+					{
+						break;
+					}
 					TakenSCIBuses.Add(sci);
 					freeBus.SciBus = sci;
 				}
