@@ -45,8 +45,9 @@ namespace RemoteCompilerClientUtil
                     using (var channel = GetClient<IRemoteCompilerServiceChannel>())
                     {
 
-                        // The same stream object is passed on every try. A retry after a partial
-                        // send goes on from wherever the stream position was left.
+                        // The same stream object is passed on every try, so it is rewound first:
+                        // a retry after a partial send sends the whole project again.
+                        stream.Position = 0;
                         UploadRequest request = new UploadRequest(uc, stream);
                         UploadRequestReturn req_ret = channel.ProjectUpload(request);
 
@@ -163,18 +164,18 @@ namespace RemoteCompilerClientUtil
             {
                 try
                 {
-                    // This channel is not disposed, unlike in Upload and Download, and a new one
-                    // is created on each try.
-                    var channel = GetClient<IRemoteCompilerServiceChannel>();
+                    // A new channel is created on each try and disposed, as in Upload and Download.
+                    using (var channel = GetClient<IRemoteCompilerServiceChannel>())
+                    {
+                        // The return value only means the call reached the server. Whether the build
+                        // succeeded or has finished is reported through success and done, so callers
+                        // poll until done is true.
+                        CompileRequestReturn ret = channel.ProjectCompile(new CompileRequest(idProject, uc));
+                        success = ret.Successful;
+                        done = ret.Done;
 
-                    // The return value only means the call reached the server. Whether the build
-                    // succeeded or has finished is reported through success and done, so callers
-                    // poll until done is true.
-                    CompileRequestReturn ret = channel.ProjectCompile(new CompileRequest(idProject, uc));
-                    success = ret.Successful;
-                    done = ret.Done;
-
-                    return true;
+                        return true;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -206,13 +207,15 @@ namespace RemoteCompilerClientUtil
             {
                 try
                 {
-                    var channel = GetClient<IRemoteCompilerServiceChannel>();
-                    // Set before the call so that any value the server returns, even false, counts
-                    // as a reached server. connectionFail turns true only after every try has
-                    // thrown.
-                    connectionFail = false;
+                    using (var channel = GetClient<IRemoteCompilerServiceChannel>())
+                    {
+                        // Set before the call so that any value the server returns, even false, counts
+                        // as a reached server. connectionFail turns true only after every try has
+                        // thrown.
+                        connectionFail = false;
 
-                    return channel.UserCreate(user,companyCreds);
+                        return channel.UserCreate(user,companyCreds);
+                    }
                 }
                 catch (Exception e)
                 {
@@ -238,10 +241,11 @@ namespace RemoteCompilerClientUtil
             {
                 try
                 {
-                    var channel = GetClient<IRemoteCompilerServiceChannel>();
-
-                    connectionFail = false;
-                    return channel.UserUpdate(user, companyCreds);
+                    using (var channel = GetClient<IRemoteCompilerServiceChannel>())
+                    {
+                        connectionFail = false;
+                        return channel.UserUpdate(user, companyCreds);
+                    }
                 }
                 catch (Exception e)
                 {
@@ -265,10 +269,11 @@ namespace RemoteCompilerClientUtil
             {
                 try
                 {
-                    var channel = GetClient<IRemoteCompilerServiceChannel>();
-
-                    connectionFail = false;
-                    return channel.UserDelete(userName, companyCreds);
+                    using (var channel = GetClient<IRemoteCompilerServiceChannel>())
+                    {
+                        connectionFail = false;
+                        return channel.UserDelete(userName, companyCreds);
+                    }
                 }
                 catch (Exception e)
                 {
