@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Data = LdfInterpreterUtil.Data;
 using LdfInterpreterUtil;
@@ -374,6 +375,14 @@ namespace LdfInterpreterShell
         }
 
         /// <summary>
+        /// One section of the enum list: "# title #", a blank line, a name a line, two blank lines.
+        /// </summary>
+        private static string EnumSection(string title, List<string> names)
+        {
+            return string.Concat("# ", title, " #", Environment.NewLine, Environment.NewLine, string.Concat(names.Select(name => name + Environment.NewLine)), Environment.NewLine, Environment.NewLine);
+        }
+
+        /// <summary>
         /// Verifies the program parameters and, based on the commands, generates the expected outputs
         /// </summary>
         /// <param name="args">Parameters form the user</param>
@@ -385,6 +394,7 @@ namespace LdfInterpreterShell
             LdfInterpreterUtil.Data.LinDbFiles linDbFiles;
             string canSymFile;
             LdfInterpreterUtil.Data.LinEnumStrings linEnums;
+            string enumList;
             Program.ReturnCodes returnCode;
 
             // The order of checks sets priority: a parse failure comes before help, and help
@@ -443,6 +453,7 @@ namespace LdfInterpreterShell
                 linDbFiles = null;
                 canSymFile = null;
                 linEnums = null;
+                enumList = null;
 
                 try
                 {
@@ -473,6 +484,9 @@ namespace LdfInterpreterShell
                     if (programSettings.GenerateEnums)
                     {
                         linEnums = ldfInterpreter.GenerateEnumStrings(programSettings.Target);
+                        // Three sections (data points, frames, schedules), each followed by two
+                        // blank lines; printed and written as they are.
+                        enumList = string.Concat(EnumSection("Data Points", linEnums.LinDataPoints), EnumSection("Frames", linEnums.LinFrames), EnumSection("Schedules", linEnums.LinSchedules));
                     }
 
 
@@ -494,9 +508,7 @@ namespace LdfInterpreterShell
                 // plain bool, so the result is the same as '&&'.
                 if (programSettings.OutputPath != null & linEnums != null)
                 {
-                    // The same three sections that are printed below.
-                    string nl = Environment.NewLine;
-                    WriteFile(Path.Combine(programSettings.OutputPath, "Enums.txt"), string.Concat("# Data Points #", nl, nl, string.Join(nl, linEnums.LinDataPoints), nl, nl, nl, "# Frames #", nl, nl, string.Join(nl, linEnums.LinFrames), nl, nl, nl, "# Schedules #", nl, nl, string.Join(nl, linEnums.LinSchedules), nl), programSettings);
+                    WriteFile(Path.Combine(programSettings.OutputPath, "Enums.txt"), enumList, programSettings);
                 }
                 if (programSettings.OutputPath != null & !string.IsNullOrEmpty(canSymFile))
                 {
@@ -508,19 +520,11 @@ namespace LdfInterpreterShell
                 }
                 if (programSettings.OutputPath != null & linDbFiles != null)
                 {
-                    if (!Directory.Exists(programSettings.OutputPath))
-                    {
-                        Directory.CreateDirectory(programSettings.OutputPath);
-                    }
                     WriteFile(Path.Combine(programSettings.OutputPath, "lin_db_tables.c"), linDbFiles.linDbTablesC, programSettings);
                     WriteFile(Path.Combine(programSettings.OutputPath, "lin_db_tables.h"), linDbFiles.linDbTablesH, programSettings);
                 }
                 if (programSettings.OutputPath != null & programSettings.OutputEmpty)
                 {
-                    if (!Directory.Exists(programSettings.OutputPath))
-                    {
-                        Directory.CreateDirectory(programSettings.OutputPath);
-                    }
                     // Templates are read from an EmptyTemplates folder next to the executable, not
                     // from the working directory.
                     string baseDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -579,29 +583,7 @@ namespace LdfInterpreterShell
                 }
                 if (programSettings.GenerateEnums)
                 {
-                    Console.Write(string.Concat("### Can Enums File ###", Environment.NewLine, Environment.NewLine));
-                    Console.Write(string.Concat("# Data Points #", Environment.NewLine, Environment.NewLine));
-
-                    // Printed in three sections (data points, frames, schedules), each followed by
-                    // two blank lines.
-                    foreach (string linDataPoint in linEnums.LinDataPoints)
-                    {
-                        Console.WriteLine(linDataPoint);
-                    }
-
-                    Console.Write(string.Concat(Environment.NewLine, Environment.NewLine));
-                    Console.Write(string.Concat("# Frames #", Environment.NewLine, Environment.NewLine));
-                    foreach (string linFrame in linEnums.LinFrames)
-                    {
-                        Console.WriteLine(linFrame);
-                    }
-                    Console.Write(string.Concat(Environment.NewLine, Environment.NewLine));
-                    Console.Write(string.Concat("# Schedules #", Environment.NewLine, Environment.NewLine));
-                    foreach (string linSchedule in linEnums.LinSchedules)
-                    {
-                        Console.WriteLine(linSchedule);
-                    }
-                    Console.Write(string.Concat(Environment.NewLine, Environment.NewLine));
+                    Console.Write(string.Concat("### Can Enums File ###", Environment.NewLine, Environment.NewLine, enumList));
                 }
                 if (programSettings.GenerateNodeList)
                 {

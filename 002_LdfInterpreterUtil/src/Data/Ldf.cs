@@ -496,8 +496,9 @@ namespace LdfInterpreterUtil.Data
 				lines = lines.Substring(lines.IndexOf('{') + 1, lines.Length - lines.IndexOf('{') - 1).Trim(" }".ToCharArray());
 				foreach (string line in lines.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 				{
-					var act = line.Substring(0, line.LastIndexOf("delay")).Trim();
-					var delay = line.Substring(line.LastIndexOf("delay") + 5, line.IndexOf("ms", line.LastIndexOf("delay")) - (line.LastIndexOf("delay") + 5)).Trim();
+					int delayAt = line.LastIndexOf("delay");
+					var act = line.Substring(0, delayAt).Trim();
+					var delay = line.Substring(delayAt + 5, line.IndexOf("ms", delayAt) - (delayAt + 5)).Trim();
 					if (act.StartsWith("MasterReq"))
 					{
 						ret.lScheduleLine.Add(new Tuple<string, string>(Frames.GetMasterFrame(dFrames).frame_name, delay));
