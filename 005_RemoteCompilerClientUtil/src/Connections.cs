@@ -331,6 +331,9 @@ namespace RemoteCompilerClientUtil
             var factory = new ConfigurationChannelFactory<T>(endpoint.Name, config, null);
 
             T channel = factory.CreateChannel();
+            // The factory is closed once its channel is, so a call's dispose releases both; the state
+            // check keeps the factory's own close of that channel from closing the factory again.
+            channel.Closed += (sender, e) => { if (factory.State == CommunicationState.Opened) factory.Close(); };
 
             return channel;
         }
@@ -363,6 +366,9 @@ namespace RemoteCompilerClientUtil
             var factory = new ConfigurationDuplexChannelFactory<T>(context, endpoint.Name, null, config);
 
             T channel = factory.CreateChannel();
+            // The factory is closed once its channel is, so a call's dispose releases both; the state
+            // check keeps the factory's own close of that channel from closing the factory again.
+            channel.Closed += (sender, e) => { if (factory.State == CommunicationState.Opened) factory.Close(); };
 
             return channel;
         }
@@ -374,15 +380,17 @@ namespace RemoteCompilerClientUtil
         internal static void OnStatusUpdate(StatusUpdateEventArgs e)
         {
             // Raised with a null sender, since the events are static; handlers must not expect a
-            // source object.
-            if (StatusUpdate != null)
-                StatusUpdate(null, e);
+            // source object. Clients unsubscribe when their call ends, so the list is read once.
+            var handler = StatusUpdate;
+            if (handler != null)
+                handler(null, e);
         }
 
         internal static void OnExceptionEvent(ExceptionEventArgs e)
         {
-            if (ExceptionEvent != null)
-                ExceptionEvent(null, e);
+            var handler = ExceptionEvent;
+            if (handler != null)
+                handler(null, e);
         }
 
         #endregion

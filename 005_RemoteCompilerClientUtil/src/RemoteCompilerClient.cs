@@ -53,14 +53,8 @@ namespace RemoteCompilerClientUtil
         #endregion
 
         #region public methodes
-        /// <summary>
-        /// Subscribes to the static Connections events, so every status and exception raised there
-        /// is also logged and re-raised by this instance.
-        /// </summary>
         public RemoteCompilerClient()
         {
-            Connections.ExceptionEvent += Connections_ExceptionEvent;
-            Connections.StatusUpdate += Connections_StatusUpdate;
             Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = "RemoteCompilerClient.config" }, ConfigurationUserLevel.None);
         }
 
@@ -72,162 +66,194 @@ namespace RemoteCompilerClientUtil
         /// <param name = "projectPath" > path to the project files</param>
         public short Compile(String projectPath, String userName, String userPassword, ref String message)
         {
-            DateTime startTime = DateTime.Now;
-            this.projectPath = projectPath;
-            userCreds = new RemoteCompilerClientUtil.RemoteCompilerServiceReferences.UserCreds();
-            userCreds.UserName = userName;
-            userCreds.UserPassword = userPassword;
-
-            int projectId = 0;
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartCompileProcess, 0));
-
-            // Pack
-            Stream stream = new MemoryStream();
-            // LoadFolder returns the zip already rewound to position 0, ready for upload.
-            if (!LoadFolder(projectPath, out stream))
+            ListenToConnections(true);
+            try
             {
-                OnStatusUpdate(new StatusUpdateEventArgs(Strings.LoadingProjectFolderFailed, 0));
-                message = Strings.LoadingProjectFolderFailed;
-                return (short)ErrorNumber.LoadFolderFail;
-            }
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectFolderLoaded, 10));
-            // Upload
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectUploadStarted, 20));
-            // Authenticate and Upload to Server:
-            if (!Connections.Upload(userCreds, stream, out projectId, out message))
-            {
-                // On upload failure, projectId -1 is treated as a transport or server failure. Any
-                // other value is reported as rejected credentials.
-                if(projectId == -1)
+                DateTime startTime = DateTime.Now;
+                this.projectPath = projectPath;
+                userCreds = new RemoteCompilerClientUtil.RemoteCompilerServiceReferences.UserCreds();
+                userCreds.UserName = userName;
+                userCreds.UserPassword = userPassword;
+
+                int projectId = 0;
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartCompileProcess, 0));
+
+                // Pack
+                Stream stream = new MemoryStream();
+                // LoadFolder returns the zip already rewound to position 0, ready for upload.
+                if (!LoadFolder(projectPath, out stream))
                 {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectUploadFailed, 25));
-                    message = Strings.ProjectUploadFailed;
-                    return (short)ErrorNumber.UploadFail;
-                }else
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
-                    message = Strings.AccessDenied;
-                    return (short)ErrorNumber.AccesDenied;
+                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.LoadingProjectFolderFailed, 0));
+                    message = Strings.LoadingProjectFolderFailed;
+                    return (short)ErrorNumber.LoadFolderFail;
                 }
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectFolderLoaded, 10));
+                // Upload
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectUploadStarted, 20));
+                // Authenticate and Upload to Server:
+                if (!Connections.Upload(userCreds, stream, out projectId, out message))
+                {
+                    // On upload failure, projectId -1 is treated as a transport or server failure. Any
+                    // other value is reported as rejected credentials.
+                    if(projectId == -1)
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectUploadFailed, 25));
+                        message = Strings.ProjectUploadFailed;
+                        return (short)ErrorNumber.UploadFail;
+                    }else
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
+                        message = Strings.AccessDenied;
+                        return (short)ErrorNumber.AccesDenied;
+                    }
                 
-            }
-            else
-            {
-                // clear variables to clean up memory
-                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectUploadSucceeded, 30));
-                stream = null;
-            }
-            // Compile
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectCompileStarted, 40));
-
-            bool compileSuccess = false;
-            bool compileFinished = false;
-            // Polls at most maxPolls - 1 times (49 with the default of 50), starting at i = 1.
-            for (int i = 1; i < maxPolls; i++)
-            {
-                // A failed poll call aborts at once; only a completed call that reports "not
-                // finished" leads to another wait.
-                if (!Connections.Compile(userCreds, projectId, out compileSuccess, out compileFinished))
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.CompilePollTry + i + @"\" + maxPolls, 45));
-                    message = Strings.CompilePollFailed;
-                    return (short)ErrorNumber.CompilePollFail;
-                }
-                if (compileFinished){ break; }
-                // whait a short random time
-                Random rand = new Random(DateTime.Now.Millisecond);
-                // Back-off grows linearly, with jitter. For i = 3 the wait is 3*200 +
-                // rand(0..3)*100, which is 600 to 900 ms.
-                System.Threading.Thread.Sleep(i * RemoteCompilerClient.waitIntervall + rand.Next(0, i + 1) * RemoteCompilerClient.fuzzyIntervall);
-            }
-            // Reached after a finished poll or after the last poll. Only a reported success goes
-            // on to download.
-            if (!compileSuccess)
-            {
-                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectCompileFailed, 50));
-                message = Strings.ProjectCompileFailed;
-                return (short)ErrorNumber.CompileFail;
-            }
-            // Download
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectCompileSucceeded, 55));
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectDownloadStarted, 70));
-            if (!Connections.Download(userCreds, projectId, out stream, out message))
-            {
-                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectDownloadFailed, 75));
-                message = Strings.ProjectDownloadFailed;
-                return (short)ErrorNumber.DownloadFail;
-            }
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectDownloadSucceeded, 85));
-            // unpack
-            if (!SaveFiles(stream, projectPath))
-            {
-                OnStatusUpdate(new StatusUpdateEventArgs(Strings.SavingProjectFolderFailed, 90));
-                message = Strings.SavingProjectFolderFailed;
-                return (short)ErrorNumber.SavingFolderFail;
-            }
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectFolderSavingSucceeded, 95));
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.CompileProcessSucceededIn + (DateTime.Now - startTime), 100));
-            return (short)ErrorNumber.None;
-        }
-        public short UserCreate(RemoteCompilerServiceReferences.UserData user, RemoteCompilerServiceReferences.CompanyCreds companyCreds)
-        {
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartUserCreateProcess, 0));
-            bool companyAuthenticated;
-            if (!Connections.UserCreate(user, companyCreds, out companyAuthenticated))
-            {
-                if(!companyAuthenticated)
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
-                    return (short)ErrorNumber.AccesDenied;
-                }else
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.FailedUserCreateProcess, 50));
-                    return (short)ErrorNumber.UserCreateFail;
-                }
-                
-            }
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.DoneUserCreateProcess, 100));
-            return (short)ErrorNumber.None;
-        }
-        public short UserUpdate(RemoteCompilerServiceReferences.UserData user, RemoteCompilerServiceReferences.CompanyCreds companyCreds)
-        {
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartUserUpdateProcess, 0));
-            bool companyAuthenticated;
-            if (!Connections.UserUpdate(user, companyCreds, out companyAuthenticated))
-            {
-                if (!companyAuthenticated)
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
-                    return (short)ErrorNumber.AccesDenied;
-                }else
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.FailedUserUpdateProcess, 50));
-                    return (short)ErrorNumber.UserUpdateFail;
-                }
-            }
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.DoneUserUpdateProcess, 100));
-            return (short)ErrorNumber.None;
-        }
-        public short UserDelete(String userName, RemoteCompilerServiceReferences.CompanyCreds companyCreds)
-        {
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartUserDeleteProcess, 0));
-            bool companyAuthenticated;
-            if (!Connections.UserDelete(userName, companyCreds, out companyAuthenticated))
-            {
-                if (!companyAuthenticated)
-                {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
-                    return (short)ErrorNumber.AccesDenied;
                 }
                 else
                 {
-                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.FailedUserDeleteProcess, 50));
-                    return (short)ErrorNumber.UserDeleteFail;
+                    // clear variables to clean up memory
+                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectUploadSucceeded, 30));
+                    stream = null;
                 }
-                
+                // Compile
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectCompileStarted, 40));
+
+                bool compileSuccess = false;
+                bool compileFinished = false;
+                // Polls at most maxPolls - 1 times (49 with the default of 50), starting at i = 1.
+                for (int i = 1; i < maxPolls; i++)
+                {
+                    // A failed poll call aborts at once; only a completed call that reports "not
+                    // finished" leads to another wait.
+                    if (!Connections.Compile(userCreds, projectId, out compileSuccess, out compileFinished))
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.CompilePollTry + i + @"\" + maxPolls, 45));
+                        message = Strings.CompilePollFailed;
+                        return (short)ErrorNumber.CompilePollFail;
+                    }
+                    if (compileFinished){ break; }
+                    // whait a short random time
+                    Random rand = new Random(DateTime.Now.Millisecond);
+                    // Back-off grows linearly, with jitter. For i = 3 the wait is 3*200 +
+                    // rand(0..3)*100, which is 600 to 900 ms.
+                    System.Threading.Thread.Sleep(i * RemoteCompilerClient.waitIntervall + rand.Next(0, i + 1) * RemoteCompilerClient.fuzzyIntervall);
+                }
+                // Reached after a finished poll or after the last poll. Only a reported success goes
+                // on to download.
+                if (!compileSuccess)
+                {
+                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectCompileFailed, 50));
+                    message = Strings.ProjectCompileFailed;
+                    return (short)ErrorNumber.CompileFail;
+                }
+                // Download
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectCompileSucceeded, 55));
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectDownloadStarted, 70));
+                if (!Connections.Download(userCreds, projectId, out stream, out message))
+                {
+                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectDownloadFailed, 75));
+                    message = Strings.ProjectDownloadFailed;
+                    return (short)ErrorNumber.DownloadFail;
+                }
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectDownloadSucceeded, 85));
+                // unpack
+                if (!SaveFiles(stream, projectPath))
+                {
+                    OnStatusUpdate(new StatusUpdateEventArgs(Strings.SavingProjectFolderFailed, 90));
+                    message = Strings.SavingProjectFolderFailed;
+                    return (short)ErrorNumber.SavingFolderFail;
+                }
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.ProjectFolderSavingSucceeded, 95));
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.CompileProcessSucceededIn + (DateTime.Now - startTime), 100));
+                return (short)ErrorNumber.None;
             }
-            OnStatusUpdate(new StatusUpdateEventArgs(Strings.DoneUserDeleteProcess, 100));
-            return (short)ErrorNumber.None;
+            finally
+            {
+                ListenToConnections(false);
+            }
+        }
+        public short UserCreate(RemoteCompilerServiceReferences.UserData user, RemoteCompilerServiceReferences.CompanyCreds companyCreds)
+        {
+            ListenToConnections(true);
+            try
+            {
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartUserCreateProcess, 0));
+                bool companyAuthenticated;
+                if (!Connections.UserCreate(user, companyCreds, out companyAuthenticated))
+                {
+                    if(!companyAuthenticated)
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
+                        return (short)ErrorNumber.AccesDenied;
+                    }else
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.FailedUserCreateProcess, 50));
+                        return (short)ErrorNumber.UserCreateFail;
+                    }
+                
+                }
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.DoneUserCreateProcess, 100));
+                return (short)ErrorNumber.None;
+            }
+            finally
+            {
+                ListenToConnections(false);
+            }
+        }
+        public short UserUpdate(RemoteCompilerServiceReferences.UserData user, RemoteCompilerServiceReferences.CompanyCreds companyCreds)
+        {
+            ListenToConnections(true);
+            try
+            {
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartUserUpdateProcess, 0));
+                bool companyAuthenticated;
+                if (!Connections.UserUpdate(user, companyCreds, out companyAuthenticated))
+                {
+                    if (!companyAuthenticated)
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
+                        return (short)ErrorNumber.AccesDenied;
+                    }else
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.FailedUserUpdateProcess, 50));
+                        return (short)ErrorNumber.UserUpdateFail;
+                    }
+                }
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.DoneUserUpdateProcess, 100));
+                return (short)ErrorNumber.None;
+            }
+            finally
+            {
+                ListenToConnections(false);
+            }
+        }
+        public short UserDelete(String userName, RemoteCompilerServiceReferences.CompanyCreds companyCreds)
+        {
+            ListenToConnections(true);
+            try
+            {
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartUserDeleteProcess, 0));
+                bool companyAuthenticated;
+                if (!Connections.UserDelete(userName, companyCreds, out companyAuthenticated))
+                {
+                    if (!companyAuthenticated)
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.AccessDenied, 25));
+                        return (short)ErrorNumber.AccesDenied;
+                    }
+                    else
+                    {
+                        OnStatusUpdate(new StatusUpdateEventArgs(Strings.FailedUserDeleteProcess, 50));
+                        return (short)ErrorNumber.UserDeleteFail;
+                    }
+                
+                }
+                OnStatusUpdate(new StatusUpdateEventArgs(Strings.DoneUserDeleteProcess, 100));
+                return (short)ErrorNumber.None;
+            }
+            finally
+            {
+                ListenToConnections(false);
+            }
         }
 
         /// <summary>
@@ -363,6 +389,24 @@ namespace RemoteCompilerClientUtil
             // Same local-copy pattern as OnStatusUpdate for exception handlers.
             var handler = ExceptionEventEvent;
             if (handler != null) handler(this, e);
+        }
+        /// <summary>
+        /// Subscribes to the static Connections events while one of this instance's calls runs, so
+        /// every status and exception raised there during that call is also logged and re-raised by
+        /// this instance; once the call returns, nothing static holds the instance any more.
+        /// </summary>
+        private void ListenToConnections(bool listen)
+        {
+            if (listen)
+            {
+                Connections.ExceptionEvent += Connections_ExceptionEvent;
+                Connections.StatusUpdate += Connections_StatusUpdate;
+            }
+            else
+            {
+                Connections.ExceptionEvent -= Connections_ExceptionEvent;
+                Connections.StatusUpdate -= Connections_StatusUpdate;
+            }
         }
         private void Connections_StatusUpdate(object sender, StatusUpdateEventArgs e)
         {

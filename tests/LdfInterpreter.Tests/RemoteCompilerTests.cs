@@ -102,9 +102,13 @@ namespace LdfInterpreter.Tests
             var client = new RemoteCompilerClient();
             string message = null;
             Assert.Equal(2, client.Compile(Shell.TempDir(), "erin", "pw", ref message));
-            Assert.Contains("Connection refused", client.GetExceptionLogString());
-            // The user calls try ten times before they give up.
-            Assert.Equal(7, CreateUser(client, "erin", "pw"));
+            string log = client.GetExceptionLogString();
+            Assert.Contains("Connection refused", log);
+            // The user calls try ten times before they give up; a client logs its own calls only.
+            var other = new RemoteCompilerClient();
+            Assert.Equal(7, CreateUser(other, "erin", "pw"));
+            Assert.Contains("Error on UserCreate call", other.GetExceptionLogString());
+            Assert.Equal(log, client.GetExceptionLogString());
         }
 
         [Fact]
