@@ -16,5 +16,5 @@ namespace LdfInterpreterShell
         public string LdfFile { get; set; }
         public string SciNumber { get; set; }
         public string SelectedNode { get; set; }
-}
+    }
 }

@@ -8,6 +8,7 @@ using Data = LdfInterpreterUtil.Data;
 using LdfInterpreterUtil;
 using WELRONIA.Tools;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace LdfInterpreterShell
 {
@@ -59,271 +60,266 @@ namespace LdfInterpreterShell
         /// </summary>
         public bool ParseArgs(string[] args)
         {
-            List<string> stringList = new List<string>();
-            string[] strArrays = args;
-            int stIndex = 0;
-            while (stIndex < (int)strArrays.Length)
+            List<string> trimmedArgs = new List<string>();
+            int rawIndex = 0;
+            while (rawIndex < args.Length)
             {
-                string str = strArrays[stIndex];
+                string arg = args[rawIndex];
                 // Drops empty tokens and bare newlines before parsing, so they never count as
                 // arguments.
-                if (str != Environment.NewLine && !string.IsNullOrEmpty(str))
+                if (arg != Environment.NewLine && !string.IsNullOrEmpty(arg))
                 {
-                    stringList.Add(str.Trim());
+                    trimmedArgs.Add(arg.Trim());
                 }
-                stIndex++;
+                rawIndex++;
             }
-            args = stringList.ToArray();
-            if ((int)args.Length < 1)
+            args = trimmedArgs.ToArray();
+            if (args.Length < 1)
             {
                 return false;
             }
-            // Each case must advance stInt itself; a case that leaves it unchanged would loop
+            // Each case must advance argIndex itself; a case that leaves it unchanged would loop
             // forever.
-            int stInt = 0;
-            while (stInt < (int)args.Length)
+            int argIndex = 0;
+            while (argIndex < args.Length)
             {
-                if (string.IsNullOrEmpty(args[stInt]))
+                if (string.IsNullOrEmpty(args[argIndex]))
                 {
                     return false;
                 }
-                string str1 = args[stInt];
-                string str2 = str1;
-                if (str1 != null)
+                string option = args[argIndex];
+                switch (option)
                 {
-                    switch (str2)
-                    {
-                        case "dbtable":
+                    case "dbtable":
+                        {
+                            this.GenerateLinDbTable = true;
+                            // The greedy groups split on the last two semicolons, so "a;b;c;d"
+                            // gives path "a;b", node "c", SCI "d".
+                            string ldfPattern = "(.*);(.*);(.*)";
+                            argIndex++;
+                            if (argIndex >= args.Length)
                             {
-                                this.GenerateLinDbTable = true;
-                                // The greedy groups split on the last two semicolons, so "a;b;c;d"
-                                // gives path "a;b", node "c", SCI "d".
-                                string str3 = "(.*);(.*);(.*)";
-                                stInt++;
-                                if (stInt >= (int)args.Length)
+                                return false;
+                            }
+                            Match match = Regex.Match(args[argIndex], ldfPattern);
+                            // Takes every following token that matches, so several LDFs can
+                            // follow one command; the first token that does not match is left
+                            // for the outer loop.
+                            while (match.Success)
+                            {
+                                string ldfFile = match.Groups[1].ToString();
+                                string selectedNode = match.Groups[2].ToString();
+                                string sciNumber = match.Groups[3].ToString();
+                                // The file is only checked here; it is read later in Run.
+                                if (!File.Exists(Path.GetFullPath(ldfFile)))
+                                {
+                                    Console.WriteLine(string.Concat("The LDF file was not found at: ", Environment.NewLine, ldfFile, Environment.NewLine));
+                                    return false;
+                                }
+                                this.Ldfs.Add(new LdfInfo(ldfFile, selectedNode, sciNumber));
+                                argIndex++;
+                                if (argIndex >= args.Length)
+                                {
+                                    break;
+                                }
+                                // A token with only one semicolon does not match, so it goes
+                                // back to the outer switch and will usually fail as an unknown
+                                // option.
+                                match = Regex.Match(args[argIndex], ldfPattern);
+                            }
+                            break;
+                        }
+                    case "empty":
+                        {
+                            this.OutputEmpty = true;
+                            argIndex++;
+                            break;
+                        }
+                    case "enums":
+                        {
+                            this.GenerateEnums = true;
+                            // Same "path;node;sci" format and greedy split as dbtable.
+                            string ldfPattern = "(.*);(.*);(.*)";
+                            argIndex++;
+                            if (argIndex >= args.Length)
+                            {
+                                return false;
+                            }
+                            Match match = Regex.Match(args[argIndex], ldfPattern);
+                            while (match.Success)
+                            {
+                                string ldfFile = match.Groups[1].ToString();
+                                string selectedNode = match.Groups[2].ToString();
+                                string sciNumber = match.Groups[3].ToString();
+                                // Unlike dbtable, a missing file returns false without
+                                // printing a message.
+                                if (!File.Exists(Path.GetFullPath(ldfFile)))
                                 {
                                     return false;
                                 }
-                                System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(args[stInt], str3);
-                                // Takes every following token that matches, so several LDFs can
-                                // follow one command; the first token that does not match is left
-                                // for the outer loop.
-                                while (match.Success)
+                                this.Ldfs.Add(new LdfInfo(ldfFile, selectedNode, sciNumber));
+                                argIndex++;
+                                if (argIndex >= args.Length)
                                 {
-                                    string value = match.Groups[1].ToString();
-                                    string str4 = match.Groups[2].ToString();
-                                    string value1 = match.Groups[3].ToString();
-                                    // The file is only checked here; it is read later in Run.
-                                    if (!File.Exists(Path.GetFullPath(value)))
+                                    break;
+                                }
+                                match = Regex.Match(args[argIndex], ldfPattern);
+                            }
+                            break;
+                        }
+                    case "symbols":
+                        {
+                            this.GenerateCanSymFile = true;
+                            // With two groups the split is on the last semicolon only; the
+                            // third LdfInfo field stays null.
+                            string ldfPattern = "(.*);(.*)";
+                            argIndex++;
+                            if (argIndex >= args.Length)
+                            {
+                                return false;
+                            }
+                            Match match = Regex.Match(args[argIndex], ldfPattern);
+                            // Takes at most one LDF; the next token is matched but not used
+                            // and goes back to the outer loop.
+                            if (match.Success)
+                            {
+                                string ldfFile = match.Groups[1].ToString();
+                                string selectedNode = match.Groups[2].ToString();
+                                if (!File.Exists(Path.GetFullPath(ldfFile)))
+                                {
+                                    return false;
+                                }
+                                this.Ldfs.Add(new LdfInfo(ldfFile, selectedNode, null));
+                                argIndex++;
+                                if (argIndex >= args.Length)
+                                {
+                                    break;
+                                }
+                                match = Regex.Match(args[argIndex], ldfPattern);
+                            }
+                            break;
+                        }
+                    case "nodes":
+                        {
+                            this.GenerateNodeList = true;
+                            argIndex++;
+                            if (argIndex >= args.Length)
+                            {
+                                return false;
+                            }
+                            // Takes the raw token as the path with no node or SCI, so it must
+                            // not contain ';' unless the file name really does.
+                            string ldfFile = args[argIndex];
+                            if (!File.Exists(Path.GetFullPath(ldfFile)))
+                            {
+                                return false;
+                            }
+                            this.Ldfs.Add(new LdfInfo(ldfFile, null, null));
+                            argIndex++;
+                            break;
+                        }
+                    case "help":
+                        {
+                            this.OutputHelp = true;
+                            argIndex++;
+                            break;
+                        }
+                    case "version":
+                        {
+                            this.OutputVersion = true;
+                            argIndex++;
+                            break;
+                        }
+                    default:
+                        {
+                            switch (option)
+                            {
+                                case "-o":
                                     {
-                                        Console.WriteLine(string.Concat("The LDF file was not found at: ", Environment.NewLine, value, Environment.NewLine));
-                                        return false;
-                                    }
-                                    this.Ldfs.Add(new LdfInfo(value, str4, value1));
-                                    stInt++;
-                                    if (stInt >= (int)args.Length)
-                                    {
+                                        argIndex++;
+                                        // Rejects a value that starts with '-' so a missing
+                                        // value is not taken from the next option.
+                                        if (argIndex >= args.Length || args[argIndex].StartsWith("-") || string.IsNullOrEmpty(args[argIndex]))
+                                        {
+                                            return false;
+                                        }
+                                        this.OutputPath = args[argIndex];
+                                        argIndex++;
                                         break;
                                     }
-                                    // A token with only one semicolon does not match, so it goes
-                                    // back to the outer switch and will usually fail as an unknown
-                                    // option.
-                                    match = System.Text.RegularExpressions.Regex.Match(args[stInt], str3);
-                                }
-                                break;
-                            }
-                        case "empty":
-                            {
-                                this.OutputEmpty = true;
-                                stInt++;
-                                break;
-                            }
-                        case "enums":
-                            {
-                                this.GenerateEnums = true;
-                                // Same "path;node;sci" format and greedy split as dbtable.
-                                string str5 = "(.*);(.*);(.*)";
-                                stInt++;
-                                if (stInt >= (int)args.Length)
-                                {
-                                    return false;
-                                }
-                                System.Text.RegularExpressions.Match match1 = System.Text.RegularExpressions.Regex.Match(args[stInt], str5);
-                                while (match1.Success)
-                                {
-                                    string value2 = match1.Groups[1].ToString();
-                                    string str6 = match1.Groups[2].ToString();
-                                    string value3 = match1.Groups[3].ToString();
-                                    // Unlike dbtable, a missing file returns false without
-                                    // printing a message.
-                                    if (!File.Exists(Path.GetFullPath(value2)))
+                                case "-t":
                                     {
-                                        return false;
-                                    }
-                                    this.Ldfs.Add(new LdfInfo(value2, str6, value3));
-                                    stInt++;
-                                    if (stInt >= (int)args.Length)
-                                    {
+                                        argIndex++;
+                                        if (argIndex >= args.Length || args[argIndex].StartsWith("-") || string.IsNullOrEmpty(args[argIndex]))
+                                        {
+                                            return false;
+                                        }
+                                        // The name must match a HardwareTarget member; without
+                                        // -t, Target keeps its default value.
+                                        if (!Enum.TryParse<Data.HardwareTarget>(args[argIndex], out var target))
+                                        {
+                                            return false;
+                                        }
+                                        this.Target = target;
+                                        argIndex++;
                                         break;
                                     }
-                                    match1 = System.Text.RegularExpressions.Regex.Match(args[stInt], str5);
-                                }
-                                break;
-                            }
-                        case "symbols":
-                            {
-                                this.GenerateCanSymFile = true;
-                                // With two groups the split is on the last semicolon only; the
-                                // third LdfInfo field stays null.
-                                string str7 = "(.*);(.*)";
-                                stInt++;
-                                if (stInt >= (int)args.Length)
-                                {
-                                    return false;
-                                }
-                                System.Text.RegularExpressions.Match match2 = System.Text.RegularExpressions.Regex.Match(args[stInt], str7);
-                                // Takes at most one LDF; the next token is matched but not used
-                                // and goes back to the outer loop.
-                                if (match2.Success)
-                                {
-                                    string value4 = match2.Groups[1].ToString();
-                                    string str8 = match2.Groups[2].ToString();
-                                    if (!File.Exists(Path.GetFullPath(value4)))
+                                case "-vb6":
                                     {
-                                        return false;
-                                    }
-                                    this.Ldfs.Add(new LdfInfo(value4, str8, null));
-                                    stInt++;
-                                    if (stInt >= (int)args.Length)
-                                    {
+                                        this.VB6Compatibility = true;
+                                        argIndex++;
                                         break;
                                     }
-                                    match2 = System.Text.RegularExpressions.Regex.Match(args[stInt], str7);
-                                }
-                                break;
-                            }
-                        case "nodes":
-                            {
-                                this.GenerateNodeList = true;
-                                stInt++;
-                                if (stInt >= (int)args.Length)
-                                {
-                                    return false;
-                                }
-                                // Takes the raw token as the path with no node or SCI, so it must
-                                // not contain ';' unless the file name really does.
-                                string item = args[stInt].ToString();
-                                if (!File.Exists(Path.GetFullPath(item)))
-                                {
-                                    return false;
-                                }
-                                this.Ldfs.Add(new LdfInfo(item, null, null));
-                                stInt++;
-                                break;
-                            }
-                        case "help":
-                            {
-                                this.OutputHelp = true;
-                                stInt++;
-                                break;
-                            }
-                        case "version":
-                            {
-                                this.OutputVersion = true;
-                                stInt++;
-                                break;
-                            }
-                        default:
-                            {
-                                switch (str2)
-                                {
-                                    case "-o":
+                                default:
+                                    {
+                                        // -g is no longer supported; using it always fails
+                                        // parsing.
+                                        if (option == "-g")
                                         {
-                                            stInt++;
-                                            // Rejects a value that starts with '-' so a missing
-                                            // value is not taken from the next option.
-                                            if (stInt >= (int)args.Length || args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
+                                            argIndex++;
+                                            return false;
+                                        }
+                                        if (option != "-g2")
+                                        {
+                                            return false;
+                                        }
+                                        else
+                                        {
+                                            argIndex++;
+                                            if (argIndex >= args.Length || args[argIndex].StartsWith("-") || string.IsNullOrEmpty(args[argIndex]))
                                             {
                                                 return false;
                                             }
-                                            this.OutputPath = args[stInt];
-                                            stInt++;
+                                            // Format "master;slave;slave1[;slave2...]": at least
+                                            // three fields, e.g. "1;2;A;B" gives master 1, slave
+                                            // 2, slaves A and B.
+                                            string[] gatewayFields = args[argIndex].Split(new char[] { ';' });
+                                            if (gatewayFields.Length < 3)
+                                            {
+                                                return false;
+                                            }
+                                            // A non-numeric bus fails parsing.
+                                            if (!int.TryParse(gatewayFields[0], out int masterBus) || !int.TryParse(gatewayFields[1], out int slaveBus))
+                                            {
+                                                return false;
+                                            }
+                                            this.GatewayInfo = new GatwayInfo()
+                                            {
+                                                GatewayMasterBus = masterBus,
+                                                GatewaySlaveBus = slaveBus,
+                                                Slaves = new List<string>()
+                                            };
+                                            for (int i = 2; i < gatewayFields.Length; i++)
+                                            {
+                                                this.GatewayInfo.Slaves.Add(gatewayFields[i]);
+                                            }
+                                            argIndex++;
                                             break;
                                         }
-                                    case "-t":
-                                        {
-                                            stInt++;
-                                            if (stInt >= (int)args.Length || args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
-                                            {
-                                                return false;
-                                            }
-                                            // The name must match a HardwareTarget member; without
-                                            // -t, Target keeps its default value.
-                                            if (!Enum.TryParse<Data.HardwareTarget>(args[stInt], out var value))
-                                            {
-                                                return false;
-                                            }
-                                            this.Target = value;
-                                            stInt++;
-                                            break;
-                                        }
-                                    case "-vb6":
-                                        {
-                                            this.VB6Compatibility = true;
-                                            stInt++;
-                                            break;
-                                        }
-                                    default:
-                                        {
-                                            // -g is no longer supported; using it always fails
-                                            // parsing.
-                                            if (str2 == "-g")
-                                            {
-                                                stInt++;
-                                                return false;
-                                            }
-                                            if (str2 != "-g2")
-                                            {
-                                                return false;
-                                            }
-                                            else
-                                            {
-                                                stInt++;
-                                                if (stInt >= (int)args.Length || args[stInt].StartsWith("-") || string.IsNullOrEmpty(args[stInt]))
-                                                {
-                                                    return false;
-                                                }
-                                                // Format "master;slave;slave1[;slave2...]": at least
-                                                // three fields, e.g. "1;2;A;B" gives master 1, slave
-                                                // 2, slaves A and B.
-                                                string[] strArrays1 = args[stInt].Split(new char[] { ';' });
-                                                if ((int)strArrays1.Length < 3)
-                                                {
-                                                    return false;
-                                                }
-                                                // A non-numeric bus fails parsing.
-                                                if (!int.TryParse(strArrays1[0], out int masterBus) || !int.TryParse(strArrays1[1], out int slaveBus))
-                                                {
-                                                    return false;
-                                                }
-                                                this.GatewayInfo = new GatwayInfo()
-                                                {
-                                                    GatewayMasterBus = masterBus,
-                                                    GatewaySlaveBus = slaveBus,
-                                                    Slaves = new List<string>()
-                                                };
-                                                for (int i = 2; i < (int)strArrays1.Length; i++)
-                                                {
-                                                    this.GatewayInfo.Slaves.Add(strArrays1[i]);
-                                                }
-                                                stInt++;
-                                                break;
-                                            }
-                                        }
-                                }
-                                break;
+                                    }
                             }
-                    }
+                            break;
+                        }
                 }
             }
             return true;
@@ -356,10 +352,10 @@ namespace LdfInterpreterShell
 
         /// <summary>
         /// Reads all Text from the path provided at parameter file.
-        /// Reading is based on the settings from the settings.VB6Compartibility switch.
+        /// Reading is based on the settings from the settings.VB6Compatibility switch.
         /// </summary>
         /// <param name="file">Filepath to read from</param>
-        /// <param name="settings">used to read VB6Compartibility switch</param>
+        /// <param name="settings">used to read VB6Compatibility switch</param>
         private static string ReadFile(string file, Settings settings)
         {
             // Code page 1252 is used for -vb6; otherwise ReadAllText detects a BOM and falls back
@@ -391,9 +387,9 @@ namespace LdfInterpreterShell
             Settings programSettings = new Settings();
             LdfInterpreter ldfInterpreter = new LdfInterpreter();
             string nodeList;
-            LdfInterpreterUtil.Data.LinDbFiles linDbFiles;
+            Data.LinDbFiles linDbFiles;
             string canSymFile;
-            LdfInterpreterUtil.Data.LinEnumStrings linEnums;
+            Data.LinEnumStrings linEnums;
             string enumList;
             Program.ReturnCodes returnCode;
 
@@ -416,7 +412,7 @@ namespace LdfInterpreterShell
                 Console.WriteLine(version);
                 returnCode = Program.ReturnCodes.Success;
             }
-            else if ((int)programSettings.Ldfs.Count == 0 && !programSettings.OutputEmpty)
+            else if (programSettings.Ldfs.Count == 0 && !programSettings.OutputEmpty)
             {
                 ShowHelp();
                 returnCode = Program.ReturnCodes.Success;
@@ -425,13 +421,12 @@ namespace LdfInterpreterShell
             {
                 try
                 {
-                    List<LdfInfo> ldfs = programSettings.Ldfs;
                     // All LDFs go into one interpreter, so the outputs below cover every file
                     // given.
-                    foreach (LdfInfo fs in ldfs)
+                    foreach (LdfInfo ldf in programSettings.Ldfs)
                     {
-                        string ldfFile = ReadFile(fs.LdfFile, programSettings);
-                        ldfInterpreter.ParseAndAddLDF(ldfFile, fs.SelectedNode, fs.SciNumber);
+                        string ldfText = ReadFile(ldf.LdfFile, programSettings);
+                        ldfInterpreter.ParseAndAddLDF(ldfText, ldf.SelectedNode, ldf.SciNumber);
                     }
                     // The gateway is set after all LDFs are added, so the buses it names can refer
                     // to any of them.
@@ -459,17 +454,17 @@ namespace LdfInterpreterShell
                 {
                     if (programSettings.GenerateNodeList)
                     {
-                        foreach (LdfInterpreterUtil.Data.Nodes nodesList in ldfInterpreter.GenerateNodesList())
+                        foreach (Data.Nodes node in ldfInterpreter.GenerateNodesList())
                         {
-                            if (nodesList.master)
+                            if (node.master)
                             {
                                 // Each node adds one line; "Slave:  " has two spaces so the names
                                 // line up with "Master: ".
-                                nodeList = string.Concat(nodeList, "Master: ", nodesList.node_name, Environment.NewLine);
+                                nodeList = string.Concat(nodeList, "Master: ", node.node_name, Environment.NewLine);
                             }
                             else
                             {
-                                nodeList = string.Concat(nodeList, "Slave:  ", nodesList.node_name, Environment.NewLine);
+                                nodeList = string.Concat(nodeList, "Slave:  ", node.node_name, Environment.NewLine);
                             }
                         }
                     }
@@ -488,8 +483,6 @@ namespace LdfInterpreterShell
                         // blank lines; printed and written as they are.
                         enumList = string.Concat(EnumSection("Data Points", linEnums.LinDataPoints), EnumSection("Frames", linEnums.LinFrames), EnumSection("Schedules", linEnums.LinSchedules));
                     }
-
-
                 }
                 catch (Exception exception)
                 {
@@ -504,35 +497,33 @@ namespace LdfInterpreterShell
                 {
                     Directory.CreateDirectory(programSettings.OutputPath);
                 }
-                // The operator '&' evaluates both operands without short-circuiting; each is a
-                // plain bool, so the result is the same as '&&'.
-                if (programSettings.OutputPath != null & linEnums != null)
+                if (programSettings.OutputPath != null && linEnums != null)
                 {
                     WriteFile(Path.Combine(programSettings.OutputPath, "Enums.txt"), enumList, programSettings);
                 }
-                if (programSettings.OutputPath != null & !string.IsNullOrEmpty(canSymFile))
+                if (programSettings.OutputPath != null && !string.IsNullOrEmpty(canSymFile))
                 {
                     WriteFile(Path.Combine(programSettings.OutputPath, "Sym.sym"), canSymFile, programSettings);
                 }
-                if (programSettings.OutputPath != null & !string.IsNullOrEmpty(nodeList))
+                if (programSettings.OutputPath != null && !string.IsNullOrEmpty(nodeList))
                 {
                     WriteFile(Path.Combine(programSettings.OutputPath, "Nodes.txt"), nodeList, programSettings);
                 }
-                if (programSettings.OutputPath != null & linDbFiles != null)
+                if (programSettings.OutputPath != null && linDbFiles != null)
                 {
                     WriteFile(Path.Combine(programSettings.OutputPath, "lin_db_tables.c"), linDbFiles.linDbTablesC, programSettings);
                     WriteFile(Path.Combine(programSettings.OutputPath, "lin_db_tables.h"), linDbFiles.linDbTablesH, programSettings);
                 }
-                if (programSettings.OutputPath != null & programSettings.OutputEmpty)
+                if (programSettings.OutputPath != null && programSettings.OutputEmpty)
                 {
                     // Templates are read from an EmptyTemplates folder next to the executable, not
                     // from the working directory.
                     string baseDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     List<string> emptyFileNames = new List<string>
-                {
-                    "lin_diagnose.c",
-                    "lin_diagnose.h"
-                };
+                    {
+                        "lin_diagnose.c",
+                        "lin_diagnose.h"
+                    };
                     foreach (string emptyFileName in emptyFileNames)
                     {
                         // The diagnose templates are copied as they are and overwrite existing
@@ -540,10 +531,10 @@ namespace LdfInterpreterShell
                         File.Copy(Path.Combine(baseDir, "EmptyTemplates\\", emptyFileName), Path.Combine(programSettings.OutputPath, emptyFileName), true);
                     }
                     List<string> replacedEmptyFileNames = new List<string>
-                {
-                    "lin_db_tables.c",
-                    "lin_db_tables.h"
-                };
+                    {
+                        "lin_db_tables.c",
+                        "lin_db_tables.h"
+                    };
                     foreach (string replacedEmptyFileName in replacedEmptyFileNames)
                     {
                         string text = File.ReadAllText(Path.Combine(baseDir, "EmptyTemplates\\", replacedEmptyFileName)).Replace("###HINCLUDE###", programSettings.Target == Data.HardwareTarget.HCS12 ? "bios.h" : "hal_data_types.h").Replace("###FAR###", programSettings.Target == Data.HardwareTarget.HCS12 ? "WELRONIA_FAR " : "").Replace("###PRAGMASTART###", programSettings.Target == Data.HardwareTarget.RH850 ? "#pragma ghs nowarning 1981" : "").Replace("###PRAGMAEND###", programSettings.Target == Data.HardwareTarget.RH850 ? "#pragma ghs endnowarning" : "");
@@ -557,12 +548,12 @@ namespace LdfInterpreterShell
                 {
                     string baseDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     List<string> fileNames = new List<string>
-                {
-                    "lin_db_tables.c",
-                    "lin_db_tables.h",
-                    "lin_diagnose.c",
-                    "lin_diagnose.h"
-                };
+                    {
+                        "lin_db_tables.c",
+                        "lin_db_tables.h",
+                        "lin_diagnose.c",
+                        "lin_diagnose.h"
+                    };
                     foreach (string fileName in fileNames)
                     {
                         Console.WriteLine("### " + fileName + " ###");
@@ -625,11 +616,11 @@ namespace LdfInterpreterShell
         }
 
         /// <summary>
-        /// Overrides normal fileIo and uses the encoding based on the setting from the settings.VB6Compartibility switch.
+        /// Overrides normal fileIo and uses the encoding based on the setting from the settings.VB6Compatibility switch.
         /// </summary>
         /// <param name="file">Path to be written to</param>
         /// <param name="data">Data to be written</param>
-        /// <param name="settings">Used to read VB6Compartibility switch</param>
+        /// <param name="settings">Used to read VB6Compatibility switch</param>
         private static void WriteFile(string file, string data, Settings settings)
         {
             // Encoding mirrors ReadFile: 1252 for -vb6, otherwise WriteAllText's default UTF-8
