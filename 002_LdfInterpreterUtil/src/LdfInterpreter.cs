@@ -128,10 +128,10 @@ namespace LdfInterpreterUtil
             {
                 // Header and source are built from the same LDF list, target and gateway so both
                 // files describe the same tables.
-                LinDbTableH title = new LinDbTableH(Ldfs, target, gateway);
-                LinDbTableC body = new LinDbTableC(Ldfs, target, gateway);
-                output.linDbTablesH = title.TransformText();
-                output.linDbTablesC = body.TransformText();
+                LinDbTableH header = new LinDbTableH(Ldfs, target, gateway);
+                LinDbTableC source = new LinDbTableC(Ldfs, target, gateway);
+                output.linDbTablesH = header.TransformText();
+                output.linDbTablesC = source.TransformText();
             }
             catch (Exception e)
             {
@@ -195,14 +195,14 @@ namespace LdfInterpreterUtil
 
             // A null result means the content did not parse; the list and the parsed flag are then
             // left unchanged.
-            var ldfobject = Ldf.Parse(ldf, selfNode, sciBus);
+            var ldfObject = Ldf.Parse(ldf, selfNode, sciBus);
 
-            if (ldfobject == null)
+            if (ldfObject == null)
             {
                 return false;
             }
 
-            Ldfs.Add(ldfobject);
+            Ldfs.Add(ldfObject);
 
             // Set once any LDF parses; later failed parses leave it true, so the generators keep
             // working on the LDFs already added.

@@ -4,7 +4,7 @@ using System.Linq;
 namespace LdfInterpreterUtil.Data
 {
     /// <summary>
-    /// Class that represents global square connecting datastructures for master and slave nodes
+    /// Class that connects the data structures of the master and slave nodes
     /// </summary>
     public class Gateway
     {

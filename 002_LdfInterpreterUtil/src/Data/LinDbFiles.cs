@@ -6,12 +6,12 @@ namespace LdfInterpreterUtil.Data
     public class LinDbFiles
     {
         /// <summary>
-        /// .c file name
+        /// content of the .c file
         /// </summary>
         public string linDbTablesC { get; set; } = null;
 
         /// <summary>
-        /// .h file name
+        /// content of the .h file
         /// </summary>
         public string linDbTablesH { get; set; } = null;
     }

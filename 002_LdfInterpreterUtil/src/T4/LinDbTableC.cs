@@ -1256,7 +1256,7 @@ List<string> GeneratLinFrameInitDataField()
      dp_names =  dp_names + "mgl_ary_lin" + lin_bus.ToString() + "_" + f.frame_name.ToLower() + "_" + s.signal_name.ToLower() + "_init_data[" + s.init_value.Count.ToString() + "] = { ";
      dp_names = dp_names + s.init_value[0];
      
-        for (int i=1; i < System.Convert.ToInt16(s.init_value.Count); i++)
+        for (int i=1; i < s.init_value.Count; i++)
         {
           dp_names = dp_names + ", " + s.init_value[i];
         }

@@ -29,10 +29,10 @@ namespace LdfInterpreterUtil.T4
         private List<string> MakeDataPoints()
         {
             var list = new List<string>();
-            // x is the zero-based position of the LDF in the list and becomes the LIN prefix
+            // bus is the zero-based position of the LDF in the list and becomes the LIN prefix
             // number, so names depend on the order in which LDFs were added. For example, the
             // second LDF gives "LIN1_DP_...".
-            int x = 0;
+            int bus = 0;
 
             // line: <#=LdfRelevant.DataPointName#>
             //        , LIN<#=LdfNumerator#>_DP_<#=LdfRelevant.DataPointName#>
@@ -53,17 +53,17 @@ namespace LdfInterpreterUtil.T4
                         if (ldf.SelfNode == ldfRelevant.published_by || ldfRelevant.subscribed_by.Contains(ldf.SelfNode))
                         {
                             // Blockheader: LIN<#=LdfNumerator#>_DP_<#=LdfRelevant.DataPointName#>
-                            list.Add("LIN" + x + "_DP_" + ldfRelevant.signal_name.ToUpper());
+                            list.Add("LIN" + bus + "_DP_" + ldfRelevant.signal_name.ToUpper());
                         }
                     }
                     else
                     {
                         // Blockheader: LIN<#=LdfNumerator#>_DP_<#=LdfRelevant.DataPointName#>
-                        list.Add("LIN" + x + "_DP_" + ldfRelevant.signal_name.ToUpper());
+                        list.Add("LIN" + bus + "_DP_" + ldfRelevant.signal_name.ToUpper());
                     }
                 }
                 // Blockfooter: };
-                x++;
+                bus++;
             }
             return list;
         }
@@ -75,7 +75,7 @@ namespace LdfInterpreterUtil.T4
         private List<string> MakeFrames(HardwareTarget target, Gateway gateway)
         {
             var list = new List<string>();
-            int x = 0;
+            int bus = 0;
 
             // line: <#=LdfRelevant.FrameName#>,LIN<#=LdfNumerator#>_FRM_<#=LdfRelevant.FrameName#>
             foreach (var ldf in Ldfs)
@@ -83,7 +83,7 @@ namespace LdfInterpreterUtil.T4
                 // calls the function GetRelevantFrames(LdfNumerator, Target) which resends a Dictionary<string, Frames>
 
                 // block:            <# foreach (var LdfRelevant in Ldf.GetRelevantFrames(LdfNumerator, Target)) { #>
-                foreach (var ldfRelevant in ldf.GetRelevantFrames(x, target, gateway).Values)
+                foreach (var ldfRelevant in ldf.GetRelevantFrames(bus, target, gateway).Values)
                 {
 
                     // Checks if it is the master node or a relevant frame
@@ -95,15 +95,15 @@ namespace LdfInterpreterUtil.T4
                     {
                         // Names are uppercased, so two frames whose names differ only in case
                         // produce the same entry.
-                        list.Add("LIN" + x + "_FRM_" + ldfRelevant.frame_name.ToUpper());
+                        list.Add("LIN" + bus + "_FRM_" + ldfRelevant.frame_name.ToUpper());
                     }
                 }
 
                 // line: LIN<#=LdfNumerator#>_FRM_MAX, // invalid case
-                list.Add("LIN" + x + "_FRM_MAX");
+                list.Add("LIN" + bus + "_FRM_MAX");
                 // Incremented after MAX so the frame numbering stays in step with the index passed
                 // to GetRelevantFrames.
-                x++;
+                bus++;
             }
             return list;
         }
@@ -111,7 +111,7 @@ namespace LdfInterpreterUtil.T4
         private List<string> MakeSchedules()
         {
             var list = new List<string>();
-            int x = 0;
+            int bus = 0;
 
             // definition: <#=LdfRelevant.ScheduleTableName#>,LIN<#=LdfNumerator#>_ST_<#=LdfRelevant.ScheduleTableName#>
             foreach (var ldf in Ldfs)
@@ -123,13 +123,13 @@ namespace LdfInterpreterUtil.T4
                     foreach (var ldfRelevant in ldf.DSchedule.Values)
                     {
                         // blockname: LIN<#=LdfNumerator#>_ST_<#=LdfRelevant.ScheduleTableName#>,
-                        list.Add("LIN" + x + "_ST_" + ldfRelevant.schedule_table_name.ToUpper());
+                        list.Add("LIN" + bus + "_ST_" + ldfRelevant.schedule_table_name.ToUpper());
                     }
                     // blockend: <# } #>
                 }
                 // Incremented for non-master LDFs too, so bus numbers stay aligned with the data
                 // point and frame lists even though those buses add no schedules.
-                x++;
+                bus++;
             }
             return list;
         }
