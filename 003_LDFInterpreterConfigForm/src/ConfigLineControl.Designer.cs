@@ -138,7 +138,7 @@ namespace LDFInterpreterConfigForm
             resources.ApplyResources(this.buttonSymExport, "buttonSymExport");
             this.buttonSymExport.Name = "buttonSymExport";
             this.buttonSymExport.UseVisualStyleBackColor = true;
-            this.buttonSymExport.Click += new System.EventHandler(this.button1_Click);
+            this.buttonSymExport.Click += new System.EventHandler(this.buttonSymExport_Click);
             // 
             // buttonTreeView
             // 

@@ -219,7 +219,7 @@ namespace LDFInterpreterConfigForm
         #endregion
 
         #region EventHandlers 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonSymExport_Click(object sender, EventArgs e)
         {
             if(string.IsNullOrEmpty(CurrentBus.LdfPath))
             {

@@ -58,7 +58,7 @@ namespace LDFInterpreterConfigForm
             this.Controls.Add(this.buttonCheckAndSave);
             this.Name = "LDFInterpreterConfigurator";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LDFInterpreterConfigurator_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.LDFInterpreterConfigurator_Load);
             this.ResumeLayout(false);
         }
 

@@ -280,10 +280,10 @@ namespace LDFInterpreterConfigForm
             UpdateRows();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void LDFInterpreterConfigurator_Load(object sender, EventArgs e)
         {
             Focus();
-            Text = WELRONIA.Tools.AssemblyInfo.Product + " V" + WELRONIA.Tools.AssemblyInfo.Version;
+            Text = AssemblyInfo.Product + " V" + AssemblyInfo.Version;
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace LDFInterpreterConfigForm
         {
             if (DSData.Buses.Count == 0)
             {
-                DSData.EnumStrings = new LdfInterpreterUtil.Data.LinEnumStrings();
+                DSData.EnumStrings = new LinEnumStrings();
                 return;
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml.Serialization;
 using LdfInterpreterUtil.Data;
 
@@ -53,29 +54,29 @@ namespace LDFInterpreterConfigForm.Models.DSInterface
 			string callArgs = "dbtable ";
 			// Buses are emitted in LinBus order, each as "path";node;sci, e.g. "a.ldf";Master;2
 			// with a trailing space.
-			foreach (DSInterfaceBus item in from item in Buses orderby item.LinBus select item)
+			foreach (DSInterfaceBus item in Buses.OrderBy(bus => bus.LinBus))
 			{
 				callArgs = callArgs + "\"" + item.LdfPath + "\";" + item.Node + ";" + item.SciBus.ToString() + " ";
 			}
 			callArgs = callArgs + "-o \"" + OutputDirectory + "\" ";
 			callArgs = callArgs + "-t \"" + Target + "\" ";
-			if (Buses.Any((DSInterfaceBus x) => x.IsGateway))
+			if (Buses.Any(x => x.IsGateway))
 			{
 				int masterSciBus;
 				int slaveSciBus = -1;
 				// Only the bus holding the gateway list is parsed; the other gateway bus is found
 				// by exclusion and must be exactly one, or Single throws.
-				DSInterfaceBus firstBus = Buses.Where((DSInterfaceBus x) => x.IsGateway && x.Gateways.Count > 0).First();
+				DSInterfaceBus firstBus = Buses.Where(x => x.IsGateway && x.Gateways.Count > 0).First();
 				// Reads and parses the description file here, so a missing or malformed file fails
 				// argument generation.
 				if (Ldf.Parse(File.ReadAllText(firstBus.LdfPath), firstBus.Node, firstBus.SciBus.ToString()).SelfNode.master)
 				{
 					masterSciBus = firstBus.SciBus;
-					slaveSciBus = Buses.Where((DSInterfaceBus x) => x.IsGateway && x != firstBus).Single().SciBus;
+					slaveSciBus = Buses.Where(x => x.IsGateway && x != firstBus).Single().SciBus;
 				}
 				else
 				{
-					masterSciBus = Buses.Where((DSInterfaceBus x) => x.IsGateway && x != firstBus).Single().SciBus;
+					masterSciBus = Buses.Where(x => x.IsGateway && x != firstBus).Single().SciBus;
 					slaveSciBus = firstBus.SciBus;
 				}
 				// Slave SCI is written before master, e.g. slave 1, master 3 gives "-g2 1;3;"
@@ -97,12 +98,12 @@ namespace LDFInterpreterConfigForm.Models.DSInterface
 			// Call args are rebuilt before every save so the stored string matches the current
 			// buses.
 			GenerateCallArgs();
-			XmlSerializer xmlSerializer = new XmlSerializer(base.GetType());
+			XmlSerializer xmlSerializer = new XmlSerializer(GetType());
 			// Output is written as code page 1252, which the XML declaration reflects.
-			using (StringWriterWithEncoding stringWriterWithEncoding = new StringWriterWithEncoding(System.Text.Encoding.GetEncoding(1252)))
+			using (StringWriterWithEncoding writer = new StringWriterWithEncoding(Encoding.GetEncoding(1252)))
 			{
-				xmlSerializer.Serialize(stringWriterWithEncoding, this);
-				return stringWriterWithEncoding.ToString();
+				xmlSerializer.Serialize(writer, this);
+				return writer.ToString();
 			}
 		}
 
@@ -112,9 +113,9 @@ namespace LDFInterpreterConfigForm.Models.DSInterface
 			{
 				// Each SCI bus not yet held by a bus is handed to the first bus still at -1; SCI
 				// buses left over once no bus is at -1 stay free.
-				if (!Buses.Any((DSInterfaceBus bus) => bus.SciBus != -1 && bus.SciBus == sci))
+				if (!Buses.Any(bus => bus.SciBus != -1 && bus.SciBus == sci))
 				{
-					DSInterfaceBus freeBus = Buses.FirstOrDefault((DSInterfaceBus bus) => bus.SciBus == -1);
+					DSInterfaceBus freeBus = Buses.FirstOrDefault(bus => bus.SciBus == -1);
 					if (freeBus == null)
 					{
 						break;
