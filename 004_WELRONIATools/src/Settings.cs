@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
 using System.Xml.Serialization;
 
 namespace WELRONIA.Tools
@@ -65,10 +64,9 @@ namespace WELRONIA.Tools
             {
                 using (TextReader tr = new StreamReader(SettingsFile))
                 {
-                    XmlSerializer writer = new XmlSerializer(typeof(T));
-                    T settings = (T)writer.Deserialize(tr);
+                    XmlSerializer reader = new XmlSerializer(typeof(T));
+                    Current = (T)reader.Deserialize(tr);
                     tr.Close();
-                    Current = settings;
                     // Cleanup runs only on values read from the file; defaults are assumed tidy
                     // already.
                     Current.Cleanup();
