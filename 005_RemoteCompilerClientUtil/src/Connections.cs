@@ -63,9 +63,9 @@ namespace RemoteCompilerClientUtil
                     // The trailing number is passed on with the status text; Upload uses 40,
                     // Compile 60, Download 80 and the user calls 50.
                     OnStatusUpdate(new StatusUpdateEventArgs(
-                        String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + Environment.NewLine
-                        + RemoteCompilerClientUtil.Strings.EndpointNotFound, 40));
-                    message = RemoteCompilerClientUtil.Strings.EndpointNotFound;
+                        String.Format(Strings.ConnectionTryFailed, i, retrys) + Environment.NewLine
+                        + Strings.EndpointNotFound, 40));
+                    message = Strings.EndpointNotFound;
                     idProject = -1;
                     return false;
                 }
@@ -73,8 +73,8 @@ namespace RemoteCompilerClientUtil
                 {
                     OnExceptionEvent(new ExceptionEventArgs("Error on Upload call", e));
                     OnStatusUpdate(new StatusUpdateEventArgs(
-                        String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + Environment.NewLine + RemoteCompilerClientUtil.Strings.ServerUnderHeavyLoad, 40));
-                    message = RemoteCompilerClientUtil.Strings.ServerUnderHeavyLoad;
+                        String.Format(Strings.ConnectionTryFailed, i, retrys) + Environment.NewLine + Strings.ServerUnderHeavyLoad, 40));
+                    message = Strings.ServerUnderHeavyLoad;
                     idProject = -1;
                     return false;
                 }
@@ -83,7 +83,7 @@ namespace RemoteCompilerClientUtil
                     OnExceptionEvent(new ExceptionEventArgs("Error on Upload call", e));
                     // ConnectionTryFailed has the format "try {0} of {1}" and is filled with the
                     // 0-based try index and retrys.
-                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + e.Message, 40));
+                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(Strings.ConnectionTryFailed, i, retrys) + e.Message, 40));
                     // Each failed try waits i*100 ms plus a random 0..i steps of 100 ms, so try 0
                     // retries at once and try 3 waits 300 to 600 ms. The generator is reseeded
                     // from the millisecond clock on every catch.
@@ -138,7 +138,7 @@ namespace RemoteCompilerClientUtil
                 catch (Exception e)
                 {
                     OnExceptionEvent(new ExceptionEventArgs("Error on Download call", e));
-                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + e.Message, 80));
+                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(Strings.ConnectionTryFailed, i, retrys) + e.Message, 80));
                     Random random = new Random(DateTime.Now.Millisecond);
                     Thread.Sleep((i * waitIntervall) + (random.Next(0, i + 1) * fuzzyIntervall));
                 }
@@ -180,7 +180,7 @@ namespace RemoteCompilerClientUtil
                 catch (Exception e)
                 {
                     OnExceptionEvent(new ExceptionEventArgs("Error on Compile call", e));
-                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + e.Message, 60));
+                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(Strings.ConnectionTryFailed, i, retrys) + e.Message, 60));
                     Random random = new Random(DateTime.Now.Millisecond);
                     Thread.Sleep((i * waitIntervall) + (random.Next(0, i + 1) * fuzzyIntervall));
                 }
@@ -220,7 +220,7 @@ namespace RemoteCompilerClientUtil
                 catch (Exception e)
                 {
                     OnExceptionEvent(new ExceptionEventArgs("Error on UserCreate call", e));
-                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + e.Message, 50));
+                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(Strings.ConnectionTryFailed, i, retrys) + e.Message, 50));
                     Random random = new Random(DateTime.Now.Millisecond);
                     Thread.Sleep((i * waitIntervall) + (random.Next(0, i + 1) * fuzzyIntervall));
                 }
@@ -250,7 +250,7 @@ namespace RemoteCompilerClientUtil
                 catch (Exception e)
                 {
                     OnExceptionEvent(new ExceptionEventArgs("Error on UserUpdate call", e));
-                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + e.Message, 50));
+                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(Strings.ConnectionTryFailed, i, retrys) + e.Message, 50));
                     Random random = new Random(DateTime.Now.Millisecond);
                     Thread.Sleep((i * waitIntervall) + (random.Next(0, i + 1) * fuzzyIntervall));
                 }
@@ -278,7 +278,7 @@ namespace RemoteCompilerClientUtil
                 catch (Exception e)
                 {
                     OnExceptionEvent(new ExceptionEventArgs("Error on UserDelete call", e));
-                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(RemoteCompilerClientUtil.Strings.ConnectionTryFailed, i, retrys) + e.Message, 50));
+                    OnStatusUpdate(new StatusUpdateEventArgs(String.Format(Strings.ConnectionTryFailed, i, retrys) + e.Message, 50));
                     Random random = new Random(DateTime.Now.Millisecond);
                     Thread.Sleep((i * waitIntervall) + (random.Next(0, i + 1) * fuzzyIntervall));
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using RemoteCompilerClientUtil;
 using Ionic.Zip;
 using System.Configuration;
 using System.Collections.Generic;
@@ -19,9 +18,6 @@ namespace RemoteCompilerClientUtil
         private static int fuzzyIntervall = 100;
         private static String zipPassword = "ZIP_PASSWORD_PLACEHOLDER";
 
-        // EventHandler
-        private EventHandler<StatusUpdateEventArgs> StatusUpdateEvent;
-        private EventHandler<ExceptionEventArgs> ExceptionEventEvent;
         // ErrorNumber
         enum ErrorNumber
         {
@@ -35,19 +31,8 @@ namespace RemoteCompilerClientUtil
         private String projectPath;
         private RemoteCompilerServiceReferences.UserCreds userCreds;
         private int maxPolls = 50;
-        public event EventHandler<StatusUpdateEventArgs> StatusUpdate
-        {
-            // Lock-free subscribe: if another thread changed the field between the read and the
-            // CompareExchange, the loop retries with the newer list, so no handler is lost.
-            add    { EventHandler<StatusUpdateEventArgs> handler = StatusUpdateEvent; EventHandler<StatusUpdateEventArgs> newHandler, comparand; do { comparand = handler; newHandler = (EventHandler<StatusUpdateEventArgs>)Delegate.Combine(comparand, value); handler = System.Threading.Interlocked.CompareExchange<EventHandler<StatusUpdateEventArgs>>(ref StatusUpdateEvent, newHandler, comparand); } while (handler != comparand); }
-            remove { EventHandler<StatusUpdateEventArgs> handler = StatusUpdateEvent; EventHandler<StatusUpdateEventArgs> newHandler, comparand; do { comparand = handler; newHandler = (EventHandler<StatusUpdateEventArgs>)Delegate.Remove(comparand, value); handler = System.Threading.Interlocked.CompareExchange<EventHandler<StatusUpdateEventArgs>>(ref StatusUpdateEvent, newHandler, comparand); } while (handler != comparand); }
-        }
-        public event EventHandler<ExceptionEventArgs> ExceptionEvent
-        {
-            // Same compare-and-swap retry loop as StatusUpdate, for exception subscribers.
-            add { EventHandler<ExceptionEventArgs> handler = ExceptionEventEvent; EventHandler<ExceptionEventArgs> newHandler, comparand; do { comparand = handler; newHandler = (EventHandler<ExceptionEventArgs>)Delegate.Combine(comparand, value); handler = System.Threading.Interlocked.CompareExchange<EventHandler<ExceptionEventArgs>>(ref ExceptionEventEvent, newHandler, comparand); } while (handler != comparand); }
-            remove { EventHandler<ExceptionEventArgs> handler = ExceptionEventEvent; EventHandler<ExceptionEventArgs> newHandler, comparand; do { comparand = handler; newHandler = (EventHandler<ExceptionEventArgs>)Delegate.Remove(comparand, value); handler = System.Threading.Interlocked.CompareExchange<EventHandler<ExceptionEventArgs>>(ref ExceptionEventEvent, newHandler, comparand); } while (handler != comparand); }
-        }
+        public event EventHandler<StatusUpdateEventArgs> StatusUpdate;
+        public event EventHandler<ExceptionEventArgs> ExceptionEvent;
         public String statusLog { get; set; }
         public String exceptionLog { get; set; }
         #endregion
@@ -71,7 +56,7 @@ namespace RemoteCompilerClientUtil
             {
                 DateTime startTime = DateTime.Now;
                 this.projectPath = projectPath;
-                userCreds = new RemoteCompilerClientUtil.RemoteCompilerServiceReferences.UserCreds();
+                userCreds = new RemoteCompilerServiceReferences.UserCreds();
                 userCreds.UserName = userName;
                 userCreds.UserPassword = userPassword;
 
@@ -79,7 +64,7 @@ namespace RemoteCompilerClientUtil
                 OnStatusUpdate(new StatusUpdateEventArgs(Strings.StartCompileProcess, 0));
 
                 // Pack
-                Stream stream = new MemoryStream();
+                Stream stream;
                 // LoadFolder returns the zip already rewound to position 0, ready for upload.
                 if (!LoadFolder(projectPath, out stream))
                 {
@@ -135,7 +120,7 @@ namespace RemoteCompilerClientUtil
                     Random rand = new Random(DateTime.Now.Millisecond);
                     // Back-off grows linearly, with jitter. For i = 3 the wait is 3*200 +
                     // rand(0..3)*100, which is 600 to 900 ms.
-                    System.Threading.Thread.Sleep(i * RemoteCompilerClient.waitIntervall + rand.Next(0, i + 1) * RemoteCompilerClient.fuzzyIntervall);
+                    System.Threading.Thread.Sleep(i * waitIntervall + rand.Next(0, i + 1) * fuzzyIntervall);
                 }
                 // Reached after a finished poll or after the last poll. Only a reported success goes
                 // on to download.
@@ -375,19 +360,17 @@ namespace RemoteCompilerClientUtil
         {
             // The status log only grows; every status message for the life of this instance is
             // appended.
-            var tmp = statusLog;
-            statusLog = tmp + DateTime.Now + " : " + e.status + Environment.NewLine;
+            statusLog += DateTime.Now + " : " + e.status + Environment.NewLine;
             // Copied to a local first so an unsubscribe between the null check and the call cannot
             // leave a null delegate to invoke.
-            var handler = StatusUpdateEvent;
+            var handler = StatusUpdate;
             if (handler != null) handler(this, e);
         }
         internal virtual void OnExceptionEvent(ExceptionEventArgs e)
         {
-            var tmp = exceptionLog;
-            exceptionLog = tmp + DateTime.Now + " : " + e.message + " : " + e.exception.ToString() + Environment.NewLine;
+            exceptionLog += DateTime.Now + " : " + e.message + " : " + e.exception.ToString() + Environment.NewLine;
             // Same local-copy pattern as OnStatusUpdate for exception handlers.
-            var handler = ExceptionEventEvent;
+            var handler = ExceptionEvent;
             if (handler != null) handler(this, e);
         }
         /// <summary>
